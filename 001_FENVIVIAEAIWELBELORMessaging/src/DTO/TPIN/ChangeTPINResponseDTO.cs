@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace FENVIVIA.EAI.WELBELOR.Messaging.DTO.TPIN
+{
+    /// <summary>
+    /// Carries no data; only the arrival of a reply signals success.
+    /// </summary>
+    [DataContract]
+    public class ChangeTPINResponseDTO
+    {
+        //This WS response for Change tPIN will return nothing
+    }
+}
