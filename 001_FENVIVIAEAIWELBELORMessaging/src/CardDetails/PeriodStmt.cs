@@ -1,6 +1,5 @@
 using System.Runtime.Serialization;
 using FENVIVIA.EAI.WELBELOR.Entity;
-using Customer = FENVIVIA.EAI.WELBELOR.Entity.Customer;
 
 namespace FENVIVIA.EAI.WELBELOR.Messaging.CardDetails
 {

@@ -8,12 +8,9 @@ using System.Xml.Serialization;
 using System.Reflection;
 using FENVIVIA.Core;
 using FENVIVIA.Core.DataBase;
-using FENVIVIA.Core.Configuration;
 using FENVIVIA.EAI.WELBELOR.Entity;
-using FENVIVIA.EAI.WELBELOR.Entity.Funds;
 using System.Data.OleDb;
 using System.Configuration;
-using FENVIVIA.EAI.NI.Entity;
 
 
 namespace FENVIVIA.EAI.WELBELOR.Entity.CustomerProduct.Cards
