@@ -23,20 +23,10 @@ using FENVIVIA.EAI.WELBELOR.ChannelProxy;
 using FENVIVIA.EAI.WELBELOR.Messaging.MobileUpdate;
 using FENVIVIA.EAI.WELBELOR.Messaging;
 using FENVIVIA.EAI.WELBELOR.Messaging.BillPayment;
-using FENVIVIA.EAI.WELBELOR.Messaging.CardProductInquiry;
-using FENVIVIA.EAI.WELBELOR.Messaging.MovementAmountInquiry;
-using FENVIVIA.EAI.WELBELOR.Messaging.StatementInquiry;
-using FENVIVIA.EAI.WELBELOR.Messaging.TransferPayment;
-using FENVIVIA.EAI.WELBELOR.Messaging.CardLimitInquiry;
 
 using FENVIVIA.EAI.WELBELOR.Messaging.DTO;
-using FENVIVIA.EAI.WELBELOR.Messaging.DTO.BillPayment;
-using FENVIVIA.EAI.WELBELOR.Messaging.DTO.CardInformation;
 using FENVIVIA.EAI.WELBELOR.Messaging.DTO.MobileUpdate;
-using FENVIVIA.EAI.WELBELOR.Messaging.DTO.MovementAmountInquiry;
-using FENVIVIA.EAI.WELBELOR.Messaging.DTO.StatementInquiry;
 using FENVIVIA.EAI.WELBELOR.Messaging.DTO.TransferPayment;
-using FENVIVIA.EAI.WELBELOR.Messaging.DTO.CardLimitInquiry;
 
 using FENVIVIA.EAI.Entity.Log;
 using System.Xml.Linq;
@@ -45,10 +35,10 @@ using FENVIVIA.EAI.WELBELOR.ChannelProxy.AUBSMSService;
 using System.Xml.Serialization;
 using System.IO;
 using System.Xml;
-using FENVIVIA.EAI.WELBELOR.TPINChannelProxy;
 
 namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 {
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerCall)]
     public partial class ChannelProxyService : AUBBPELibrary, IChannelProxyService
     {
         private Dictionary<string, string> MessageXMLDictionary;

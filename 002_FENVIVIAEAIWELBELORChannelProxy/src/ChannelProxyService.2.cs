@@ -7,13 +7,13 @@ using FENVIVIA.EAI.Entity.Log;
 using FENVIVIA.EAI.Log;
 using FENVIVIA.EAI.Entity;
 using FENVIVIA.EAI.Translator;
-using FENVIVIA.Core.Database;
+using FENVIVIA.Core.DataBase;
 
 using FENVIVIA.EAI.WELBELOR.Messaging;
 using FENVIVIA.EAI.WELBELOR.Messaging.DTO;
 using FENVIVIA.EAI.WELBELOR.BPE;
 using FENVIVIA.EAI.WELBELOR.Entity;
-using FENVIVIA.EAI.WELBELOR.ChannelProxy.NCRTPINManagementService;
+using FENVIVIA.EAI.WELBELOR.ChannelProxy.NCRTPINManagement;
 using FENVIVIA.EAI.WELBELOR.ChannelProxy.NCROTPManagementService;
 
 namespace FENVIVIA.EAI.WELBELOR.ChannelProxy

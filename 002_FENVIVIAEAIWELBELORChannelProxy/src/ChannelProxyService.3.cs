@@ -10,11 +10,9 @@ using FENVIVIA.EAI.WELBELOR.Messaging.DTO;
 using FENVIVIA.EAI.Entity;
 using FENVIVIA.EAI.Entity.Log;
 using FENVIVIA.EAI.Log;
-using FENVIVIA.EAI.Messaging;
 using FENVIVIA.EAI.Translator.MO;
 using FENVIVIA.EAI.Utilities;
 using FENVIVIA.EAI.WELBELOR.Messaging.DTO.Account;
-using xFENVIVIA.EAI.TPINMgmt.ChannelProxy;
 
 namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 {

@@ -13,7 +13,6 @@ using System.Xml.Linq;
 using FENVIVIA.EAI.Utilities;
 using FENVIVIA.EAI.Log;
 
-using FENVIVIA.EAI.ChannelEntity;
 using FENVIVIA.EAI.WELBELOR.Entity;
 
 

@@ -4,17 +4,11 @@ using FENVIVIA.Core;
 using FENVIVIA.EAI.Utilities;
 using FENVIVIA.EAI.Entity;
 using FENVIVIA.EAI.Translator.MO;
-using FENVIVIA.EAI.Translator.Utility;
 using System.Xml.Serialization;
-using FENVIVIA.EAI.Messaging;
 using FENVIVIA.EAI.Log;
-using FENVIVIA.ESA.Management.NCRTPINManagement;
 using FENVIVIA.EAI.WELBELOR.Entity;
 using FENVIVIA.EAI.WELBELOR.Messaging.DTO;
-using FENVIVIA.EAI.WELBELOR.Entity.Exceptions;
 using FENVIVIA.EAI.WELBELOR.BPE;
-using FENVIVIA.EAI.Entity.Channel.FENVIVIA.TPIN;
-using FENVIVIA.EAI.WELBELOR.Messaging.Utility;
 
 namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 {

@@ -7,7 +7,6 @@ using FENVIVIA.EAI.Log;
 using FENVIVIA.EAI.WELBELOR.Entity;
 using FENVIVIA.EAI.WELBELOR.Messaging.DTO.Account;
 using FENVIVIA.EAI.WELBELOR.Messaging.DTO;
-using FENVIVIA.EAI.WELBELOR.Messaging.DTO.FundTransferOTP;
 
 namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 {

@@ -64,7 +64,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
         /// <summary>
         /// Fills the transaction log from a customer status request and picks the identity key for
         /// the lookup. Customer ID is checked first and account number second. When both are
-        /// non-empty the account number wins, and identityType ends as ACCOUNT. A null or empty
+        /// non-empty the account number wins, and identityType ends as ACCOUNT_NUMBER. A null or empty
         /// value on both throws "Identity Key is missing".
         /// </summary>
         private void processCheckCustomerStatusReqDTO(ref ChannelHeader header, ref CheckCustomerStatusRequsetDTO _checkCustStatusRequestDTO, string transactionCode, ref string identityNumber, ref string identityType)
@@ -103,7 +103,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 {
                     
                         keyFound = true;
-                        identityType = CustomerIdentityType.ACCOUNT.ToString();
+                        identityType = CustomerIdentityType.ACCOUNT_NUMBER.ToString();
                         identityNumber = _checkCustStatusRequestDTO.AccountNumber;
                     
                 }
@@ -815,6 +815,42 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 throw new Exception("Account Number is missing");
             }
 
+        }
+
+        private void processGetAccountBeneficiaryRequestDTO(ref ChannelHeader header, ref Messaging.DTO.Beneficiary.GetAccountBenficiaryRequestDTO _requestDTO, string transactionCode)
+        {
+            string methodName = "processGetAccountBeneficiaryRequestDTO";
+            string className = this.GetType().FullName.ToString();
+
+            tranLog.SERVICE_CODE = transactionCode;
+            if (_requestDTO.CustomerID != null && _requestDTO.CustomerID != "")
+            {
+                tranLog.CUSTOMER_ID = _requestDTO.CustomerID;
+                Core.Logger.logDebug(className, methodName, "Customer ID: " + _requestDTO.CustomerID);
+            }
+            else
+            {
+                Core.Logger.logDebug(className, methodName, "Customer ID is Missing");
+                throw new Exception("Customer ID is missing");
+            }
+        }
+
+        private void processGetCustomerLimitRequestDTO(ref ChannelHeader header, ref Messaging.DTO.Customer.GetCustomerLimitsRequestDTO _requestDTO, string transactionCode)
+        {
+            string methodName = "processGetCustomerLimitRequestDTO";
+            string className = this.GetType().FullName.ToString();
+
+            tranLog.SERVICE_CODE = transactionCode;
+            if (_requestDTO.CustomerID != null && _requestDTO.CustomerID != "")
+            {
+                tranLog.CUSTOMER_ID = _requestDTO.CustomerID;
+                Core.Logger.logDebug(className, methodName, "Customer ID: " + _requestDTO.CustomerID + " Market Segment: " + _requestDTO.CustomerMarketSegment);
+            }
+            else
+            {
+                Core.Logger.logDebug(className, methodName, "Customer ID is Missing");
+                throw new Exception("Customer ID is missing");
+            }
         }
     }
 }

@@ -12,7 +12,6 @@ using FENVIVIA.Core;
 using FENVIVIA.EAI.Utilities;
 using FENVIVIA.EAI.Log;
 using FENVIVIA.EAI.Entity.Log;
-using FENVIVIA.EAI.MetaData.ObjectModel;
 using FENVIVIA.EAI.WELBELOR.Entity;
 using FENVIVIA.EAI.WELBELOR.Entity.Constants;
 using FENVIVIA.EAI.WELBELOR.BPE;
@@ -171,7 +170,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             #region Populating Request Header
 
             NameValueCollection nvc = ConfigurationManager.GetSection("BillPayment") as NameValueCollection;
-            Messaging.RequestHeader oHeader = new Messaging.RequestHeader();
+            Messaging.BillPayment.BillPaymentRequestHeader oHeader = new Messaging.BillPayment.BillPaymentRequestHeader();
 
             oHeader.MsgType = nvc["MsgType"].ToString();
             oHeader.ReqID = nvc["ReqID"].ToString();
@@ -406,7 +405,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             #region Populating Request Header
 
             NameValueCollection nvc = ConfigurationManager.GetSection("CCSummaryInfo") as NameValueCollection;
-            Messaging.RequestHeader oHeader = new Messaging.RequestHeader();
+            Messaging.CCInquiry.CCInquiryRequestHeader oHeader = new Messaging.CCInquiry.CCInquiryRequestHeader();
 
             oHeader.MsgType = nvc["MsgType"].ToString();
             oHeader.ReqID = nvc["ReqID"].ToString();
@@ -480,7 +479,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             {
                 messageID = generateMessageID();
                 processHeader(ref header);
-                processCheckCustomerStatusReqDTO(ref header, ref CustomerStatusReqDTO, ConfigurationManager.AppSettings["SERVICECODE_CHECK_CUSTOMER_STATUS"], out customerID, out customerIDType);
+                processCheckCustomerStatusReqDTO(ref header, ref CustomerStatusReqDTO, ConfigurationManager.AppSettings["SERVICECODE_CHECK_CUSTOMER_STATUS"], ref customerID, ref customerIDType);
 
                 Logger.logDebug(_component, _operation, "Adding to TranLog", Logger.LOGLEVEL.LOGALL);
                 tranLogger.addtoTranLog(ref tranLog);
@@ -493,7 +492,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                     string retRemedialFlag = "";
                     _moManager.setFieldValue("IntAccountNumber", customerID);
 
-                    if (!base.validateAccountNumberHelper(ref header, out retCIF, out retCorporateFlag, out retRemedialFlag))
+                    if (!base.validateAccountNumberHelper(ref header, ref retCIF, ref retCorporateFlag, ref retRemedialFlag))
                     {
                         Logger.logDebug(_component, _operation, "Error fetching Identity Number, returning error", Logger.LOGLEVEL.LOGALL);
                         return;
@@ -525,7 +524,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
                     _moManager.setFieldValue("IntCardNumber", customerID);
 
-                    if (!base.validateCardForTPINHelper(ref header, out retCIF, out retCorporateFlag, out retRemedialFlag))
+                    if (!base.validateCardForTPINHelper(ref header, ref retCIF, ref retCorporateFlag, ref retRemedialFlag))
                     {
                         Logger.logDebug(_component, _operation, "Error fetching Information, returning error", Logger.LOGLEVEL.LOGALL);
                         return;

@@ -12,6 +12,9 @@ namespace FENVIVIA.EAI.WELBELOR.Messaging.DTO
         CustomerID,
         AccountNumber,
         CreditCard,
-        DebitCard
+        DebitCard,
+        CIF,
+        ACCOUNT_NUMBER,
+        CARD_NUMBER
     }
 }

@@ -9,7 +9,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy.NCRTPINManagement {
         string GetData(int value);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ITPINManagementService/GetDataUsingDataContract", ReplyAction="http://tempuri.org/ITPINManagementService/GetDataUsingDataContractResponse")]
-        TPINChannelProxy.NCRTPINManagement.CompositeType GetDataUsingDataContract(TPINChannelProxy.NCRTPINManagement.CompositeType composite);
+        ChannelProxy.NCRTPINManagement.CompositeType GetDataUsingDataContract(ChannelProxy.NCRTPINManagement.CompositeType composite);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ITPINManagementService/CheckTPINStatus", ReplyAction="http://tempuri.org/ITPINManagementService/CheckTPINStatusResponse")]
         void CheckTPINStatus(ref FENVIVIA.EAI.Entity.Header header, out string tPINStatus, out string tPINStatusCode, string IdentityNumber);

@@ -4,6 +4,7 @@ namespace FENVIVIA.EAI.WELBELOR.Entity.MW.CardSAF
         P = 0,
         Y = 1,
         N = 2,
-        T = 3
+        T = 3,
+        PROCESSING_FAIL = 4
     }
 }

@@ -1,0 +1,7 @@
+namespace FENVIVIA.EAI.Entity
+{
+    public enum CustAcctBenfStatus
+    {
+        ACTIVE
+    }
+}

@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace FENVIVIA.EAI.Entity.Limit
+{
+    [DataContract]
+    public class CustomerLimitProfile
+    {
+    }
+}

@@ -1,0 +1,51 @@
+using System;
+using System.ServiceModel;
+using FENVIVIA.EAI.WELBELOR.ChannelProxy;
+using FENVIVIA.EAI.WELBELOR.Entity;
+using Xunit;
+
+namespace ChannelProxy.Tests
+{
+    // Hosts ChannelProxyService as host/ does, with the same configuration (Web.config is this assembly's App.config),
+    // and gives the tests a WCF client of IChannelProxyService, as a channel has.
+    public class ServiceFixture : IDisposable
+    {
+        private readonly ServiceHost host;
+        private readonly ChannelFactory<IChannelProxyService> factory;
+
+        public ServiceFixture()
+        {
+            host = new ServiceHost(typeof(ChannelProxyService));
+            host.Open();
+            factory = new ChannelFactory<IChannelProxyService>(new BasicHttpBinding(), host.Description.Endpoints[0].Address);
+            Client = factory.CreateChannel();
+        }
+
+        public IChannelProxyService Client { get; private set; }
+
+        public static ChannelHeader NewHeader(string channelID = "1")
+        {
+            return new ChannelHeader
+            {
+                ChannelID = channelID,
+                ReferenceID = Guid.NewGuid().ToString("N").Substring(0, 16),
+                TimeStamp = DateTime.Now.ToString("yyyyMMddHHmmss"),
+                SessionId = Guid.NewGuid().ToString("N").Substring(0, 16),
+                UserId = "TESTER",
+                IP = "127.0.0.1"
+            };
+        }
+
+        public void Dispose()
+        {
+            ((IClientChannel)Client).Abort();
+            factory.Abort();
+            host.Close();
+        }
+    }
+
+    [CollectionDefinition("Service")]
+    public class ServiceCollection : ICollectionFixture<ServiceFixture>
+    {
+    }
+}
