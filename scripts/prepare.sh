@@ -20,7 +20,8 @@ for db in ncrods aubois; do
     psql_admin -tc "SELECT 1 FROM pg_database WHERE datname = '$db'" | grep -q 1 \
         || psql_admin -c "CREATE DATABASE $db OWNER channelproxy"
 done
-load() { PGPASSWORD=channelproxy psql -h 127.0.0.1 -U channelproxy -d "$1" -v ON_ERROR_STOP=1 -q -f "$2"; }
+load() { PGOPTIONS="-c client_min_messages=warning" PGPASSWORD=channelproxy psql -h 127.0.0.1 -U channelproxy -d "$1" -v ON_ERROR_STOP=1 -q -f "$2"; }
 for f in db/*.sql; do load ncrods "$f"; done
-for f in stubs/db/*.sql; do [ -e "$f" ] && load aubois "$f"; done
+# The stand-ins' database: aubois.sql first, then the files that add to it.
+for f in stubs/db/aubois.sql $(ls stubs/db/*.sql | grep -v '/aubois.sql$'); do load aubois "$f"; done
 exit 0
