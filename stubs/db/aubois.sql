@@ -52,7 +52,7 @@ INSERT INTO ACCOUNTS VALUES
     ('1001004001', 'C1004', 'CURRENT', 'KWD', 9000.000, 0, 'ACTIVE', 'Head Office', 'N', DATE '2020-02-02', 'KW81FENV0000000000001001004001');
 
 -- Transactions of the last six months, every five days on each account (a credit on every third one), so that every
--- month, the current one included, has some.
+-- month, the current one included, has some; a brought-forward line first, so the history adds up to the balance.
 DROP TABLE IF EXISTS ACCOUNT_TRANSACTIONS CASCADE;
 CREATE TABLE ACCOUNT_TRANSACTIONS (
     ID serial PRIMARY KEY,
@@ -64,12 +64,16 @@ CREATE TABLE ACCOUNT_TRANSACTIONS (
 );
 INSERT INTO ACCOUNT_TRANSACTIONS (ACCOUNT_NUMBER, TRAN_DATE, AMOUNT, DESCRIPTION, DESCRIPTION_AR)
 SELECT a.ACCOUNT_NUMBER, d::date,
-       CASE WHEN n % 3 = 0 THEN 250.000 ELSE -(10 + n % 7 * 5)::numeric(15,3) END,
+       CASE WHEN n % 3 = 0 THEN 60.000 ELSE -(10 + n % 7 * 5)::numeric(15,3) END,
        CASE WHEN n % 3 = 0 THEN 'SALARY CREDIT' ELSE 'POS PURCHASE ' || n END,
        CASE WHEN n % 3 = 0 THEN 'إيداع راتب' ELSE 'شراء نقاط بيع' END
 FROM ACCOUNTS a,
      LATERAL (SELECT d, row_number() OVER (ORDER BY d) AS n
               FROM generate_series(CURRENT_DATE - 180, CURRENT_DATE, interval '5 days') AS d) s;
+INSERT INTO ACCOUNT_TRANSACTIONS (ACCOUNT_NUMBER, TRAN_DATE, AMOUNT, DESCRIPTION, DESCRIPTION_AR)
+SELECT a.ACCOUNT_NUMBER, CURRENT_DATE - 181, a.BALANCE - COALESCE(SUM(t.AMOUNT), 0), 'BALANCE BROUGHT FORWARD', 'رصيد مرحل'
+FROM ACCOUNTS a LEFT JOIN ACCOUNT_TRANSACTIONS t ON t.ACCOUNT_NUMBER = a.ACCOUNT_NUMBER
+GROUP BY a.ACCOUNT_NUMBER, a.BALANCE;
 
 -- The CIF of an account (ChannelProxyService.7.cs getCIFFromAcctFromOIS); NULL when there is no such account.
 CREATE OR REPLACE FUNCTION GET_CIF(p_account varchar) RETURNS varchar AS $$
