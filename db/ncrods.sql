@@ -101,3 +101,11 @@ CREATE TABLE IF NOT EXISTS TRANSACTION_LOG (
     CREATED_ON timestamp NOT NULL DEFAULT LOCALTIMESTAMP,
     UPDATED_ON timestamp
 );
+
+-- The OTP texts that SMSDefaultInfo names (Body_Locale_<lang>, <ModuleKey>_Body_Locale_<lang>).
+INSERT INTO SMS_TEMPLATE VALUES
+    ('OTP_EN', 'Your one-time password is !FIELD1. Do not share it with anyone.'),
+    ('OTP_AR', 'رمز التحقق لمرة واحدة هو !FIELD1. لا تشاركه مع أحد.'),
+    ('OTP_TPIN_EN', 'Your one-time password to set your telephone PIN is !FIELD1. Do not share it with anyone.'),
+    ('OTP_TPIN_AR', 'رمز التحقق لتعيين الرقم السري الهاتفي هو !FIELD1. لا تشاركه مع أحد.')
+    ON CONFLICT DO NOTHING;

@@ -83,7 +83,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                                 foreach (Messaging.CCInquiry.Card card in ccSummaryResponse.Card)
                                 {
                                     Logger.logDebug(component, operation, "Card No : " + card.No);
-                                    if (card.No.Substring(12, 4) == CardBalanceRequest.card_no.Substring(12, 4))
+                                    if (card.No.Substring(12, 4) == cardNumber.Substring(12, 4))
                                     {
                                         Logger.logDebug(component, operation, "Found Requested Card : " + card.No);
 
