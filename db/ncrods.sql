@@ -101,3 +101,9 @@ CREATE TABLE IF NOT EXISTS TRANSACTION_LOG (
     CREATED_ON timestamp NOT NULL DEFAULT LOCALTIMESTAMP,
     UPDATED_ON timestamp
 );
+
+-- The customer statuses of eCustomerStatus (003 Constants/eCustomerStatus.cs) that CheckCustomerStatus compares: those of
+-- the customers migrated from the old IVR and ATM PIN systems (NOT_REGISTERED is 4 above).
+INSERT INTO CUSTOMER_STATUS VALUES ('6', 'ACTIVE'), ('7', 'INACTIVE'), ('8', 'IVR_BANKED_ONLY'), ('9', 'IVR_BANKED_PHONE'),
+    ('10', 'BANKED_ONLY'), ('11', 'ATM_BANKED_PHONE'), ('12', 'ATM_ONLY')
+    ON CONFLICT DO NOTHING;

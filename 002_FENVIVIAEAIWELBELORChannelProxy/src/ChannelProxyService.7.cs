@@ -412,7 +412,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
            
             string smsKey = "";
 
-            if (smsTemplateKey == "")
+            if (string.IsNullOrEmpty(smsTemplateKey))
                 smsKey = "Body_Locale_" + languageCode;
             else
                 smsKey = smsTemplateKey + "_Body_Locale_" + languageCode;

@@ -585,7 +585,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                         || iCustStatus == (int)eCustomerStatus.CUST_STATUS_INACTIVE)
                     {
                         Logger.logDebug(_component, _operation, "################################################## : CUSTOMER STATUS " + iCustStatus.ToString(), Logger.LOGLEVEL.LOGALL);
-                        CustomerStatusResponse.CustomerPINInfo.CUSTOMER_STATUS_CODE = eCustomerStatus.CUST_STATUS_NOT_REGISTERED.ToString();
+                        CustomerStatusResponse.CustomerPINInfo.CUSTOMER_STATUS_CODE = ((int)eCustomerStatus.CUST_STATUS_NOT_REGISTERED).ToString();
                     }
 
                     if (iCustStatus == (int)eCustomerStatus.CUST_STATUS_IVR_BANKED_ONLY ||
