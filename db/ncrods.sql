@@ -109,3 +109,9 @@ INSERT INTO SMS_TEMPLATE VALUES
     ('OTP_TPIN_EN', 'Your one-time password to set your telephone PIN is !FIELD1. Do not share it with anyone.'),
     ('OTP_TPIN_AR', 'رمز التحقق لتعيين الرقم السري الهاتفي هو !FIELD1. لا تشاركه مع أحد.')
     ON CONFLICT DO NOTHING;
+
+-- The customer statuses of eCustomerStatus (003 Constants/eCustomerStatus.cs) that CheckCustomerStatus compares: those of
+-- the customers migrated from the old IVR and ATM PIN systems (NOT_REGISTERED is 4 above).
+INSERT INTO CUSTOMER_STATUS VALUES ('6', 'ACTIVE'), ('7', 'INACTIVE'), ('8', 'IVR_BANKED_ONLY'), ('9', 'IVR_BANKED_PHONE'),
+    ('10', 'BANKED_ONLY'), ('11', 'ATM_BANKED_PHONE'), ('12', 'ATM_ONLY')
+    ON CONFLICT DO NOTHING;
