@@ -1,0 +1,119 @@
+-- Stand-in data of the money jobs: transfers and bill payments (OIS validation, FNS posting, the bus's card payment),
+-- FNS sign-on and waqala rates, customer limits and beneficiaries. Loaded after aubois.sql; loading it again resets it.
+
+-- Customers, accounts and cards of the money tests (their balances move).
+DELETE FROM ACCOUNT_TRANSACTIONS WHERE ACCOUNT_NUMBER IN (SELECT ACCOUNT_NUMBER FROM ACCOUNTS WHERE CIF IN ('C7001', 'C7002'));
+DELETE FROM CARDS WHERE CIF IN ('C7001', 'C7002');
+DELETE FROM ACCOUNTS WHERE CIF IN ('C7001', 'C7002');
+DELETE FROM CUSTOMERS WHERE CIF IN ('C7001', 'C7002');
+INSERT INTO CUSTOMERS VALUES
+    ('C7001', 'Mona Fahad', 'منى فهد', 'R', 'N', 'RETAIL', '50007001', 'ZAIN', '280010107001', 'mona@example.com'),
+    ('C7002', 'Kuwait Power Co', 'شركة الكويت للكهرباء', 'C', 'N', 'CORP', '50007002', 'STC', '280010107002', 'bills@power.example.com');
+INSERT INTO ACCOUNTS VALUES
+    ('7001000001', 'C7001', 'CURRENT', 'KWD', 100000.000, 0, 'ACTIVE', 'Head Office', 'N', DATE '2017-04-01', 'KW81FENV0000000000007001000001'),
+    ('7001000002', 'C7001', 'SAVINGS', 'KWD', 0.000, 0, 'ACTIVE', 'Head Office', 'N', DATE '2018-09-12', 'KW81FENV0000000000007001000002'),
+    ('7001000003', 'C7001', 'CURRENT', 'KWD', 20.000, 0, 'ACTIVE', 'Salmiya', 'N', DATE '2021-06-30', 'KW81FENV0000000000007001000003'),
+    ('7002000001', 'C7002', 'CURRENT', 'KWD', 250000.000, 0, 'ACTIVE', 'Shuwaikh', 'N', DATE '2010-01-10', 'KW81FENV0000000000007002000001');
+INSERT INTO CARDS VALUES
+    ('4455667001000001', 'C7001', 'CREDIT', 'VISA PLATINUM', 'MONA FAHAD', NULL, 'KWD', 2000.000, 900.000, 45.000, CURRENT_DATE + 20, DATE '2029-10-31', 'ACTIVE'),
+    ('5267897001000001', 'C7001', 'PREPAID', 'TRAVEL PREPAID', 'MONA FAHAD', NULL, 'KWD', 0, 30.000, 0, NULL, DATE '2028-10-31', 'ACTIVE');
+
+-- OIS: the KD value of one unit of a currency (KD equivalents and conversions), the charge of a transfer or bill payment
+-- by the customer's market segment (KWD), and the billers with the accounts their payments go to.
+DROP TABLE IF EXISTS KWD_RATES;
+CREATE TABLE KWD_RATES (
+    CURRENCY varchar(3) PRIMARY KEY,
+    KWD_RATE numeric(12,7) NOT NULL
+);
+INSERT INTO KWD_RATES VALUES ('KWD', 1), ('USD', 0.3070000), ('EUR', 0.3320000), ('GBP', 0.3890000), ('SAR', 0.0818000);
+
+DROP TABLE IF EXISTS TRANSFER_CHARGES;
+CREATE TABLE TRANSFER_CHARGES (
+    MARKET_SEGMENT_CODE varchar(10) PRIMARY KEY,
+    CHARGE_AMOUNT numeric(15,3) NOT NULL
+);
+INSERT INTO TRANSFER_CHARGES VALUES ('RETAIL', 0.250), ('CORP', 1.000), ('PRIVATE', 0.000);
+
+DROP TABLE IF EXISTS BILLERS;
+CREATE TABLE BILLERS (
+    BILLER_ID varchar(10) PRIMARY KEY,
+    NAME varchar(100) NOT NULL,
+    ACCOUNT_NUMBER varchar(20) NOT NULL
+);
+INSERT INTO BILLERS VALUES ('ELEC', 'ELECTRICITY AND WATER', '7002000001');
+
+-- FNS: its users, and the users signed on now.
+DROP TABLE IF EXISTS FNS_USERS;
+CREATE TABLE FNS_USERS (
+    TELLER_ID varchar(20) PRIMARY KEY,
+    PASSWORD varchar(50) NOT NULL,
+    BRANCH varchar(50) NOT NULL
+);
+INSERT INTO FNS_USERS VALUES ('IVR01', 'ivr01pass', 'Head Office'), ('IVR02', 'ivr02pass', 'Head Office');
+
+DROP TABLE IF EXISTS FNS_SIGN_ONS;
+CREATE TABLE FNS_SIGN_ONS (
+    TELLER_ID varchar(20) PRIMARY KEY,
+    BRANCH varchar(50),
+    TERMINAL varchar(50),
+    LANGUAGE varchar(10),
+    SIGNED_ON timestamp NOT NULL DEFAULT LOCALTIMESTAMP
+);
+
+-- FNS: waqala (investment agency) profit rates per product and FNS currency code, one row a duration.
+DROP TABLE IF EXISTS WAQALA_RATES;
+CREATE TABLE WAQALA_RATES (
+    PRODUCT_TYPE varchar(20) NOT NULL,
+    CURRENCY_CODE varchar(3) NOT NULL,
+    DURATION varchar(20) NOT NULL,
+    RATE_MONTH varchar(7) NOT NULL,
+    RATE_DATE date NOT NULL,
+    RATE1 numeric(7,4), RATE2 numeric(7,4), RATE3 numeric(7,4), RATE4 numeric(7,4), RATE5 numeric(7,4), RATE6 numeric(7,4),
+    PRIMARY KEY (PRODUCT_TYPE, CURRENCY_CODE, DURATION)
+);
+INSERT INTO WAQALA_RATES VALUES
+    ('WAQALA', '01', '1 MONTH', to_char(CURRENT_DATE, 'YYYY-MM'), date_trunc('month', CURRENT_DATE), 2.1250, 2.2500, 2.3750, 2.5000, 2.6250, 2.7500),
+    ('WAQALA', '01', '3 MONTHS', to_char(CURRENT_DATE, 'YYYY-MM'), date_trunc('month', CURRENT_DATE), 2.5000, 2.6250, 2.7500, 2.8750, 3.0000, 3.1250),
+    ('WAQALA', '01', '12 MONTHS', to_char(CURRENT_DATE, 'YYYY-MM'), date_trunc('month', CURRENT_DATE), 3.2500, 3.3750, 3.5000, 3.6250, 3.7500, 3.8750),
+    ('WAQALA', '03', '1 MONTH', to_char(CURRENT_DATE, 'YYYY-MM'), date_trunc('month', CURRENT_DATE), 3.7500, 3.8750, 4.0000, 4.1250, 4.2500, 4.3750),
+    ('WAQALA', '03', '6 MONTHS', to_char(CURRENT_DATE, 'YYYY-MM'), date_trunc('month', CURRENT_DATE), 4.0000, 4.1250, 4.2500, 4.3750, 4.5000, 4.6250);
+
+-- Limit management: the limit of a market segment for a service key (limitServiceKeyIdentifier), and what each
+-- customer (relationship number) has used of it.
+DROP TABLE IF EXISTS SEGMENT_LIMITS;
+CREATE TABLE SEGMENT_LIMITS (
+    MARKET_SEGMENT_CODE varchar(10) NOT NULL,
+    SERVICE_KEY varchar(20) NOT NULL,
+    LIMIT_AMOUNT numeric(15,3) NOT NULL,
+    PRIMARY KEY (MARKET_SEGMENT_CODE, SERVICE_KEY)
+);
+INSERT INTO SEGMENT_LIMITS VALUES
+    ('RETAIL', 'FUNDS_TRANSFER', 5000.000), ('RETAIL', 'BILL_PAYMENT', 3000.000),
+    ('CORP', 'FUNDS_TRANSFER', 100000.000), ('CORP', 'BILL_PAYMENT', 50000.000),
+    ('PRIVATE', 'FUNDS_TRANSFER', 20000.000), ('PRIVATE', 'BILL_PAYMENT', 10000.000);
+
+DROP TABLE IF EXISTS CUSTOMER_LIMIT_USAGE;
+CREATE TABLE CUSTOMER_LIMIT_USAGE (
+    RELATIONSHIP_NUM varchar(20) NOT NULL,
+    SERVICE_KEY varchar(20) NOT NULL,
+    USED_AMOUNT numeric(15,3) NOT NULL,
+    PRIMARY KEY (RELATIONSHIP_NUM, SERVICE_KEY)
+);
+
+-- Beneficiary management: the accounts a customer (relationship number) may pay to.
+DROP TABLE IF EXISTS CUSTOMER_BENEFICIARIES;
+CREATE TABLE CUSTOMER_BENEFICIARIES (
+    ID serial PRIMARY KEY,
+    RELATIONSHIP_NUM varchar(20) NOT NULL,
+    BENF_TYPE varchar(20) NOT NULL,               -- LOCAL, INTERNATIONAL
+    BENF_STATUS varchar(20) NOT NULL,             -- ACTIVE, INACTIVE
+    BENF_NAME varchar(100) NOT NULL,
+    BENF_ACCOUNT_NUMBER varchar(34) NOT NULL,
+    BENF_BANK varchar(50) NOT NULL,
+    BENF_CURRENCY varchar(3) NOT NULL
+);
+INSERT INTO CUSTOMER_BENEFICIARIES (RELATIONSHIP_NUM, BENF_TYPE, BENF_STATUS, BENF_NAME, BENF_ACCOUNT_NUMBER, BENF_BANK, BENF_CURRENCY) VALUES
+    ('C7001', 'LOCAL', 'ACTIVE', 'AHMAD ALI', '1001001001', 'FENVIVIA', 'KWD'),
+    ('C7001', 'LOCAL', 'ACTIVE', 'FAHAD MONA', 'KW12NBOK0000000000001234567890', 'NBK', 'KWD'),
+    ('C7001', 'LOCAL', 'INACTIVE', 'OLD LANDLORD', '1001003001', 'FENVIVIA', 'KWD'),
+    ('C7001', 'INTERNATIONAL', 'ACTIVE', 'JOHN SMITH', 'GB29NWBK60161331926819', 'NATWEST', 'GBP');
