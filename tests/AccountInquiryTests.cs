@@ -23,11 +23,6 @@ namespace ChannelProxy.Tests
             client = fixture.Client;
         }
 
-        // One value (column V) of the aubois database.
-        private static string aubois(string sql, params object[] values)
-        {
-            return new OledbSqlHelper(ConfigurationManager.ConnectionStrings["AUBOIS"].ConnectionString, false, false, false).getSingleValue(sql, "V", values);
-        }
 
         private AccountStatementResponseDTO statement(string account, string from, string to, out ChannelHeader header)
         {
@@ -40,8 +35,8 @@ namespace ChannelProxy.Tests
         [Fact]
         public void GetAccountBalance_AvailableIsBalanceLessBlocked()
         {
-            string balance = aubois("SELECT BALANCE::text AS V FROM ACCOUNTS WHERE ACCOUNT_NUMBER = @p0", "1001002001");
-            string available = aubois("SELECT (BALANCE - BLOCKED_AMOUNT)::text AS V FROM ACCOUNTS WHERE ACCOUNT_NUMBER = @p0", "1001002001");
+            string balance = TestDb.Value("AUBOIS", "SELECT BALANCE::text AS V FROM ACCOUNTS WHERE ACCOUNT_NUMBER = @p0", "1001002001");
+            string available = TestDb.Value("AUBOIS", "SELECT (BALANCE - BLOCKED_AMOUNT)::text AS V FROM ACCOUNTS WHERE ACCOUNT_NUMBER = @p0", "1001002001");
             ChannelHeader header = ServiceFixture.NewHeader();
             AccountBalanceResponseDTO response;
             client.GetAccountBalance(ref header, new AccountBalanceRequsetDTO { AccountNumber = "1001002001" }, out response);
@@ -55,8 +50,8 @@ namespace ChannelProxy.Tests
         [Fact]
         public void GetAccountMiniStmt_LatestTransactionsFirst()
         {
-            string balance = aubois("SELECT BALANCE::text AS V FROM ACCOUNTS WHERE ACCOUNT_NUMBER = @p0", "1001001001");
-            string latest = aubois("SELECT to_char(MAX(TRAN_DATE), 'DDMMYYYY') AS V FROM ACCOUNT_TRANSACTIONS WHERE ACCOUNT_NUMBER = @p0", "1001001001");
+            string balance = TestDb.Value("AUBOIS", "SELECT BALANCE::text AS V FROM ACCOUNTS WHERE ACCOUNT_NUMBER = @p0", "1001001001");
+            string latest = TestDb.Value("AUBOIS", "SELECT to_char(MAX(TRAN_DATE), 'DDMMYYYY') AS V FROM ACCOUNT_TRANSACTIONS WHERE ACCOUNT_NUMBER = @p0", "1001001001");
             ChannelHeader header = ServiceFixture.NewHeader();
             AccountMiniStatementResponseDTO response;
             client.GetAccountMiniStmt(ref header, new AccountMiniStatementRequsetDTO { AccountNumber = "1001001001" }, out response);
@@ -71,7 +66,7 @@ namespace ChannelProxy.Tests
         public void GetAccountStatement_LinesInRangeWithRunningBalance()
         {
             DateTime from = DateTime.Today.AddDays(-60), to = DateTime.Today.AddDays(-20);
-            int count = int.Parse(aubois("SELECT COUNT(*) AS V FROM ACCOUNT_TRANSACTIONS WHERE ACCOUNT_NUMBER = @p0 AND TRAN_DATE BETWEEN @p1 AND @p2", "1001003001", from, to));
+            int count = int.Parse(TestDb.Value("AUBOIS", "SELECT COUNT(*) AS V FROM ACCOUNT_TRANSACTIONS WHERE ACCOUNT_NUMBER = @p0 AND TRAN_DATE BETWEEN @p1 AND @p2", "1001003001", from, to));
             ChannelHeader header;
             AccountStatementResponseDTO response = statement("1001003001", from.ToString("ddMMyyyy"), to.ToString("ddMMyyyy"), out header);
 
@@ -84,8 +79,8 @@ namespace ChannelProxy.Tests
         [Fact]
         public void GetAccountStatement_WithoutDates_IsTheCurrentMonth()
         {
-            int count = int.Parse(aubois("SELECT COUNT(*) AS V FROM ACCOUNT_TRANSACTIONS WHERE ACCOUNT_NUMBER = @p0 AND TRAN_DATE BETWEEN date_trunc('month', CURRENT_DATE) AND CURRENT_DATE", "1001004001"));
-            string balance = aubois("SELECT BALANCE::text AS V FROM ACCOUNTS WHERE ACCOUNT_NUMBER = @p0", "1001004001");
+            int count = int.Parse(TestDb.Value("AUBOIS", "SELECT COUNT(*) AS V FROM ACCOUNT_TRANSACTIONS WHERE ACCOUNT_NUMBER = @p0 AND TRAN_DATE BETWEEN date_trunc('month', CURRENT_DATE) AND CURRENT_DATE", "1001004001"));
+            string balance = TestDb.Value("AUBOIS", "SELECT BALANCE::text AS V FROM ACCOUNTS WHERE ACCOUNT_NUMBER = @p0", "1001004001");
             ChannelHeader header;
             AccountStatementResponseDTO response = statement("1001004001", null, null, out header);
 
@@ -98,7 +93,7 @@ namespace ChannelProxy.Tests
         [Fact]
         public void GetAccountSummary_TheHoldersAccounts()
         {
-            string accounts = aubois("SELECT string_agg(ACCOUNT_NUMBER, ',' ORDER BY ACCOUNT_NUMBER) AS V FROM ACCOUNTS WHERE CIF = @p0", "C1001");
+            string accounts = TestDb.Value("AUBOIS", "SELECT string_agg(ACCOUNT_NUMBER, ',' ORDER BY ACCOUNT_NUMBER) AS V FROM ACCOUNTS WHERE CIF = @p0", "C1001");
             ChannelHeader header = ServiceFixture.NewHeader();
             AccountSummaryResponseDTO response;
             client.GetAccountSummary(ref header, new AccountSummaryRequsetDTO { AccountNumber = "1001001002" }, out response);
@@ -111,7 +106,7 @@ namespace ChannelProxy.Tests
         [Fact]
         public void GetAccountDetail_StoredValues()
         {
-            string iban = aubois("SELECT IBAN AS V FROM ACCOUNTS WHERE ACCOUNT_NUMBER = @p0", "1001001003");
+            string iban = TestDb.Value("AUBOIS", "SELECT IBAN AS V FROM ACCOUNTS WHERE ACCOUNT_NUMBER = @p0", "1001001003");
             ChannelHeader header = ServiceFixture.NewHeader();
             AccountDetailResponseDTO response;
             client.GetAccountDetail(ref header, new AccountDetailRequsetDTO { AccountNumber = "1001001003" }, out response);
@@ -125,7 +120,7 @@ namespace ChannelProxy.Tests
         [Fact]
         public void GetCustomerInformation_StoredValues()
         {
-            string name = aubois("SELECT NAME_EN AS V FROM CUSTOMERS WHERE CIF = @p0", "C1002");
+            string name = TestDb.Value("AUBOIS", "SELECT NAME_EN AS V FROM CUSTOMERS WHERE CIF = @p0", "C1002");
             ChannelHeader header = ServiceFixture.NewHeader();
             CustomerInformationResponseDTO response;
             client.GetCustomerInformation(ref header, new CustomerInformationRequsetDTO { CustomerID = "C1002" }, out response);
@@ -138,7 +133,7 @@ namespace ChannelProxy.Tests
         [Fact]
         public void GetNXPCustomerProfile_AccountDetailAndTheHoldersProfile()
         {
-            string segment = aubois("SELECT CUSTOMER_TYPE_CODE AS V FROM CUSTOMER_PROFILE WHERE CUSTOMER_ID = @p0", "C1004");
+            string segment = TestDb.Value("AUBOIS", "SELECT CUSTOMER_TYPE_CODE AS V FROM CUSTOMER_PROFILE WHERE CUSTOMER_ID = @p0", "C1004");
             ChannelHeader header = ServiceFixture.NewHeader();
             AccountDetailResponseDTO response;
             Customer customer;

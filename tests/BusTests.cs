@@ -15,7 +15,7 @@ namespace ChannelProxy.Tests
     public class BusTests
     {
         private readonly IChannelProxyService client;
-        private readonly OledbSqlHelper aubois = new OledbSqlHelper(ConfigurationManager.ConnectionStrings["AUBOIS"].ConnectionString, false, false, false);
+        private readonly OledbSqlHelper aubois = TestDb.Database("AUBOIS");
 
         public BusTests(ServiceFixture fixture)
         {

@@ -17,7 +17,7 @@ namespace ChannelProxy.Tests
     {
         private const string OK = "0000";
         private readonly IChannelProxyService client;
-        private readonly OledbSqlHelper aubois = new OledbSqlHelper(ConfigurationManager.ConnectionStrings["AUBOIS"].ConnectionString, false, false, false);
+        private readonly OledbSqlHelper aubois = TestDb.Database("AUBOIS");
 
         public CardInquiryTests(ServiceFixture fixture)
         {

@@ -68,7 +68,7 @@ namespace ChannelProxy.Tests
         [Fact]
         public void CheckCustomerStatus_UnregisteredUnknownOrMissingIdentity_AnswersErrors()
         {
-            execute("NCRODS", "DELETE FROM CUSTOMER_PIN_INFO WHERE IDENTITY_NUMBER = @p0", "C6003");
+            TestDb.Execute("NCRODS", "DELETE FROM CUSTOMER_PIN_INFO WHERE IDENTITY_NUMBER = @p0", "C6003");
             ChannelHeader header = ServiceFixture.NewHeader();
             CheckCustomerStatusResponseDTO response;
             client.CheckCustomerStatus(ref header, new CheckCustomerStatusRequsetDTO { AccountNumber = "6003000001" }, out response);
@@ -163,8 +163,8 @@ namespace ChannelProxy.Tests
         [Fact]
         public void GenerateOTP_KeepsTheOTPAndMarksTheCustomerOTPGenerated()
         {
-            execute("NCRODS", "DELETE FROM CUSTOMER_PIN_INFO WHERE IDENTITY_NUMBER = @p0", "C6101");
-            execute("AUBOIS", "DELETE FROM OTPS WHERE IDENTITY_NUMBER = @p0", "C6101");
+            TestDb.Execute("NCRODS", "DELETE FROM CUSTOMER_PIN_INFO WHERE IDENTITY_NUMBER = @p0", "C6101");
+            TestDb.Execute("AUBOIS", "DELETE FROM OTPS WHERE IDENTITY_NUMBER = @p0", "C6101");
             ChannelHeader header = ServiceFixture.NewHeader();
             client.GenerateOTP(ref header, new GetOTPRequsetDTO { CustomerID = "C6101", LanguageCode = "EN" }, null, new MobileInfo { Number = "60006001", Operator = "Z" });
 
@@ -226,7 +226,7 @@ namespace ChannelProxy.Tests
         [Fact]
         public void GenerateGenericOTP_WithoutModuleKey_KeepsATPINModuleOTP()
         {
-            execute("AUBOIS", "DELETE FROM OTPS WHERE IDENTITY_NUMBER = @p0", "C6105");
+            TestDb.Execute("AUBOIS", "DELETE FROM OTPS WHERE IDENTITY_NUMBER = @p0", "C6105");
             ChannelHeader header = ServiceFixture.NewHeader();
             client.GenerateGenericOTP(ref header, new GetOTPRequsetDTO { CustomerID = "C6105", LanguageCode = "EN" }, null, new MobileInfo { Number = "60006001", Operator = "Z" });
 
@@ -283,13 +283,13 @@ namespace ChannelProxy.Tests
         [Fact]
         public void GenerateTPIN_KeepsTheTPINAndRegistersTheCustomer()
         {
-            execute("NCRODS", "DELETE FROM CUSTOMER_PIN_INFO WHERE IDENTITY_NUMBER = @p0", "C6001");
-            execute("AUBOIS", "DELETE FROM TPINS WHERE IDENTITY_NUMBER = @p0", "C6001");
+            TestDb.Execute("NCRODS", "DELETE FROM CUSTOMER_PIN_INFO WHERE IDENTITY_NUMBER = @p0", "C6001");
+            TestDb.Execute("AUBOIS", "DELETE FROM TPINS WHERE IDENTITY_NUMBER = @p0", "C6001");
             ChannelHeader header = ServiceFixture.NewHeader();
             Assert.True(client.GenerateTPIN(ref header, new GenerateTPINRequestDTO { CustomerID = "6001000001", EncryptedPIN = "E6001A", CardNumber = "4000116001000001" }));
 
             Assert.Equal(OK, header.error.ErrorCode);
-            Assert.Equal("E6001A", row("AUBOIS", "SELECT ENCRYPTED_PIN FROM TPINS WHERE IDENTITY_NUMBER = @p0", "C6001")["encrypted_pin"]);
+            Assert.Equal("E6001A", requiredRow("AUBOIS", "SELECT ENCRYPTED_PIN FROM TPINS WHERE IDENTITY_NUMBER = @p0", "C6001")["encrypted_pin"]);
             Dictionary<string, string> pin = pinInfo("C6001");
             Assert.Equal(new[] { "5", "5", "1", "1" }, new[] { pin["customer_status_code"], pin["cust_type_code"], pin["pin_type_code"], pin["authorized_by"] });
             Assert.NotNull(pin["last_pin_generation_date"]);
@@ -325,7 +325,7 @@ namespace ChannelProxy.Tests
             Assert.True(client.ChangeTPIN(ref header, new ChangeTPINRequestDTO { CustomerID = "C6004", NewEncryptedTPIN = "E6004B" }));
 
             Assert.Equal(OK, header.error.ErrorCode);
-            Assert.Equal("E6004B", row("AUBOIS", "SELECT ENCRYPTED_PIN FROM TPINS WHERE IDENTITY_NUMBER = @p0", "C6004")["encrypted_pin"]);
+            Assert.Equal("E6004B", requiredRow("AUBOIS", "SELECT ENCRYPTED_PIN FROM TPINS WHERE IDENTITY_NUMBER = @p0", "C6004")["encrypted_pin"]);
             Assert.Equal("CHANGE_TPIN", transactionLog(header)["service_code"]);
         }
 
@@ -340,7 +340,7 @@ namespace ChannelProxy.Tests
             Assert.Equal(new[] { "C6004", "0", "A" }, new[] { response.CustomerID, response.TPINStatusCode, response.TPINStatus });
             Assert.Equal("6004000001", transactionLog(header)["account_number"]);
 
-            execute("AUBOIS", "DELETE FROM TPINS WHERE IDENTITY_NUMBER = @p0", "C6003");
+            TestDb.Execute("AUBOIS", "DELETE FROM TPINS WHERE IDENTITY_NUMBER = @p0", "C6003");
             header = ServiceFixture.NewHeader();
             client.GetTPINStatus(ref header, new GetTPINStatusRequestDTO { AccountNumber = "6003000001" }, out response);
             Assert.Equal("TPIN0001", header.error.ErrorCode);
@@ -350,7 +350,7 @@ namespace ChannelProxy.Tests
         // The identity's only CUSTOMER_PIN_INFO row, with nothing used yet.
         private static void registerPin(string identity, CUST_TYPE custType, PIN_TYPE pinType, string statusCode, string authorizedBy = null)
         {
-            execute("NCRODS", "DELETE FROM CUSTOMER_PIN_INFO WHERE IDENTITY_NUMBER = @p0", identity);
+            TestDb.Execute("NCRODS", "DELETE FROM CUSTOMER_PIN_INFO WHERE IDENTITY_NUMBER = @p0", identity);
             Assert.True(new CustomerPINInfo
             {
                 IDENTITY_NUMBER = identity,
@@ -364,54 +364,39 @@ namespace ChannelProxy.Tests
         // What the OTP stand-in keeps: an OTP expiring in the seconds given.
         private static void keepOtp(string identity, string module, string otp, int expirySeconds, string statusCode)
         {
-            execute("AUBOIS", "DELETE FROM OTPS WHERE IDENTITY_NUMBER = @p0 AND MODULE_KEY = @p1", identity, module);
-            execute("AUBOIS", "INSERT INTO OTPS (IDENTITY_NUMBER, MODULE_KEY, OTP, EXPIRES_ON, STATUS_CODE) VALUES (@p0, @p1, @p2, LOCALTIMESTAMP + make_interval(secs => @p3), @p4)",
+            TestDb.Execute("AUBOIS", "DELETE FROM OTPS WHERE IDENTITY_NUMBER = @p0 AND MODULE_KEY = @p1", identity, module);
+            TestDb.Execute("AUBOIS", "INSERT INTO OTPS (IDENTITY_NUMBER, MODULE_KEY, OTP, EXPIRES_ON, STATUS_CODE) VALUES (@p0, @p1, @p2, LOCALTIMESTAMP + make_interval(secs => @p3), @p4)",
                 identity, module, otp, (double)expirySeconds, statusCode);
         }
 
         // What the TPIN stand-in keeps: an active TPIN.
         private static void keepTpin(string identity, string encryptedPin)
         {
-            execute("AUBOIS", "DELETE FROM TPINS WHERE IDENTITY_NUMBER = @p0", identity);
-            execute("AUBOIS", "INSERT INTO TPINS (IDENTITY_NUMBER, ENCRYPTED_PIN, STATUS_CODE, STATUS) VALUES (@p0, @p1, '0', 'ACTIVE')", identity, encryptedPin);
+            TestDb.Execute("AUBOIS", "DELETE FROM TPINS WHERE IDENTITY_NUMBER = @p0", identity);
+            TestDb.Execute("AUBOIS", "INSERT INTO TPINS (IDENTITY_NUMBER, ENCRYPTED_PIN, STATUS_CODE, STATUS) VALUES (@p0, @p1, '0', 'ACTIVE')", identity, encryptedPin);
         }
 
         private static Dictionary<string, string> keptOtp(string identity, string module)
         {
-            return row("AUBOIS", "SELECT OTP, STATUS_CODE FROM OTPS WHERE IDENTITY_NUMBER = @p0 AND MODULE_KEY = @p1", identity, module);
+            return requiredRow("AUBOIS", "SELECT OTP, STATUS_CODE FROM OTPS WHERE IDENTITY_NUMBER = @p0 AND MODULE_KEY = @p1", identity, module);
         }
 
         private static Dictionary<string, string> pinInfo(string identity)
         {
-            return row("NCRODS", "SELECT * FROM CUSTOMER_PIN_INFO WHERE IDENTITY_NUMBER = @p0", identity);
+            return requiredRow("NCRODS", "SELECT * FROM CUSTOMER_PIN_INFO WHERE IDENTITY_NUMBER = @p0", identity);
         }
 
         private static Dictionary<string, string> transactionLog(ChannelHeader header)
         {
-            return row("NCRODS", "SELECT * FROM TRANSACTION_LOG WHERE NETWORK_MESSAGE_ID = @p0", header.ReferenceID);
+            return requiredRow("NCRODS", "SELECT * FROM TRANSACTION_LOG WHERE NETWORK_MESSAGE_ID = @p0", header.ReferenceID);
         }
 
-        private static OledbSqlHelper database(string name)
+        // The first row; fails when there is none.
+        private static Dictionary<string, string> requiredRow(string database, string sql, params object[] values)
         {
-            return new OledbSqlHelper(ConfigurationManager.ConnectionStrings[name].ConnectionString, false, false, false);
-        }
-
-        private static void execute(string databaseName, string sql, params object[] values)
-        {
-            database(databaseName).ExecuteNonQuery(sql, values);
-        }
-
-        // The first row, each column (lower case) to its text (null for NULL); fails when there is none.
-        private static Dictionary<string, string> row(string databaseName, string sql, params object[] values)
-        {
-            using (DbDataReader reader = database(databaseName).ExecuteReader(sql, values))
-            {
-                Assert.True(reader.Read(), "No row for " + sql);
-                Dictionary<string, string> found = new Dictionary<string, string>();
-                for (int i = 0; i < reader.FieldCount; i++)
-                    found[reader.GetName(i).ToLowerInvariant()] = reader.IsDBNull(i) ? null : Convert.ToString(reader.GetValue(i), CultureInfo.InvariantCulture);
-                return found;
-            }
+            Dictionary<string, string> found = TestDb.Row(database, sql, values);
+            Assert.True(found != null, "No row for " + sql);
+            return found;
         }
     }
 }

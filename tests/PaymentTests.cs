@@ -9,7 +9,6 @@ using FENVIVIA.EAI.WELBELOR.Messaging.DTO.Customer;
 using FENVIVIA.EAI.WELBELOR.Messaging.DTO.FNS;
 using FENVIVIA.EAI.WELBELOR.Messaging.DTO.TransferPayment;
 using FENVIVIA.EAI.WELBELOR.Messaging.DTO.Waqala;
-using Npgsql;
 using Xunit;
 
 namespace ChannelProxy.Tests
@@ -27,31 +26,20 @@ namespace ChannelProxy.Tests
             client = fixture.Client;
         }
 
-        private static string Scalar(string database, string sql, params object[] values)
-        {
-            using (NpgsqlConnection connection = new NpgsqlConnection(ConfigurationManager.ConnectionStrings[database].ConnectionString))
-            using (NpgsqlCommand command = new NpgsqlCommand(sql, connection))
-            {
-                connection.Open();
-                for (int i = 0; i < values.Length; i++)
-                    command.Parameters.AddWithValue("p" + i, values[i]);
-                return Convert.ToString(command.ExecuteScalar(), CultureInfo.InvariantCulture);
-            }
-        }
 
         private static decimal Balance(string account)
         {
-            return decimal.Parse(Scalar("AUBOIS", "SELECT BALANCE FROM ACCOUNTS WHERE ACCOUNT_NUMBER = @p0", account), CultureInfo.InvariantCulture);
+            return decimal.Parse(TestDb.Value("AUBOIS", "SELECT BALANCE FROM ACCOUNTS WHERE ACCOUNT_NUMBER = @p0", account), CultureInfo.InvariantCulture);
         }
 
         private static decimal CardBalance(string card)
         {
-            return decimal.Parse(Scalar("AUBOIS", "SELECT BALANCE FROM CARDS WHERE CARD_NUMBER = @p0", card), CultureInfo.InvariantCulture);
+            return decimal.Parse(TestDb.Value("AUBOIS", "SELECT BALANCE FROM CARDS WHERE CARD_NUMBER = @p0", card), CultureInfo.InvariantCulture);
         }
 
         private static decimal Used(string serviceKey)
         {
-            string used = Scalar("AUBOIS", "SELECT USED_AMOUNT FROM CUSTOMER_LIMIT_USAGE WHERE RELATIONSHIP_NUM = 'C7001' AND SERVICE_KEY = @p0", serviceKey);
+            string used = TestDb.Value("AUBOIS", "SELECT USED_AMOUNT FROM CUSTOMER_LIMIT_USAGE WHERE RELATIONSHIP_NUM = 'C7001' AND SERVICE_KEY = @p0", serviceKey);
             return used == "" ? 0m : decimal.Parse(used, CultureInfo.InvariantCulture);
         }
 
@@ -67,7 +55,7 @@ namespace ChannelProxy.Tests
 
         private static int SafRows(string description)
         {
-            return int.Parse(Scalar("NCRODS", "SELECT COUNT(*) FROM SAF_BILL_PAYMENT WHERE fld13 = @p0", description));
+            return int.Parse(TestDb.Value("NCRODS", "SELECT COUNT(*) FROM SAF_BILL_PAYMENT WHERE fld13 = @p0", description));
         }
 
         [Fact]
@@ -200,7 +188,7 @@ namespace ChannelProxy.Tests
             Assert.Equal(OK, header.error.ErrorCode);
             Assert.Equal(from, Balance("7001000001"));
             Assert.Equal(1, SafRows(bill.Description));
-            Assert.Equal("445566XXXXXX9999", Scalar("NCRODS", "SELECT fld12 FROM SAF_BILL_PAYMENT WHERE fld13 = @p0", bill.Description));
+            Assert.Equal("445566XXXXXX9999", TestDb.Value("NCRODS", "SELECT fld12 FROM SAF_BILL_PAYMENT WHERE fld13 = @p0", bill.Description));
         }
 
         [Fact]
@@ -210,17 +198,17 @@ namespace ChannelProxy.Tests
             client.DoFNSUserSignOn(ref header, new FNSUserSignOnRequestDTO { TellerID = "IVR01", TellerPassword = "ivr01pass", Branch = "Head Office", Terminal = "T7", Language = "EN" });
 
             Assert.Equal(OK, header.error.ErrorCode);
-            Assert.Equal("T7", Scalar("AUBOIS", "SELECT TERMINAL FROM FNS_SIGN_ONS WHERE TELLER_ID = 'IVR01'"));
+            Assert.Equal("T7", TestDb.Value("AUBOIS", "SELECT TERMINAL FROM FNS_SIGN_ONS WHERE TELLER_ID = 'IVR01'"));
         }
 
         [Fact]
         public void DoFNSUserSignOff_ForgetsTheTellerAndRefusesOneNotSignedOn()
         {
-            Scalar("AUBOIS", "INSERT INTO FNS_SIGN_ONS (TELLER_ID) VALUES ('IVR02') ON CONFLICT DO NOTHING");
+            TestDb.Value("AUBOIS", "INSERT INTO FNS_SIGN_ONS (TELLER_ID) VALUES ('IVR02') ON CONFLICT DO NOTHING");
             ChannelHeader header = ServiceFixture.NewHeader();
             client.DoFNSUserSignOff(ref header, new FNSUserSignOffRequestDTO { TellerID = "IVR02" });
             Assert.Equal(OK, header.error.ErrorCode);
-            Assert.Equal("0", Scalar("AUBOIS", "SELECT COUNT(*) FROM FNS_SIGN_ONS WHERE TELLER_ID = 'IVR02'"));
+            Assert.Equal("0", TestDb.Value("AUBOIS", "SELECT COUNT(*) FROM FNS_SIGN_ONS WHERE TELLER_ID = 'IVR02'"));
 
             header = ServiceFixture.NewHeader();
             client.DoFNSUserSignOff(ref header, new FNSUserSignOffRequestDTO { TellerID = "IVR02" });

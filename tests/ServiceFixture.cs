@@ -1,7 +1,12 @@
 using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Data.Common;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.ServiceModel;
+using FENVIVIA.Core.DataBase;
 using FENVIVIA.EAI.WELBELOR.ChannelProxy;
 using FENVIVIA.EAI.WELBELOR.Entity;
 using Xunit;
@@ -61,6 +66,41 @@ namespace ChannelProxy.Tests
             factory.Abort();
             host.Close();
             standIns.Kill();
+        }
+    }
+
+    // The tests' access to the databases (NCRODS, AUBOIS), to arrange data and to check what a job left.
+    public static class TestDb
+    {
+        public static OledbSqlHelper Database(string name)
+        {
+            return new OledbSqlHelper(ConfigurationManager.ConnectionStrings[name].ConnectionString, false, false, false);
+        }
+
+        public static void Execute(string database, string sql, params object[] values)
+        {
+            Database(database).ExecuteNonQuery(sql, values);
+        }
+
+        // The first row, each column (lower case) to its text (null for NULL); null when there is no row.
+        public static Dictionary<string, string> Row(string database, string sql, params object[] values)
+        {
+            using (DbDataReader reader = Database(database).ExecuteReader(sql, values))
+            {
+                if (!reader.Read())
+                    return null;
+                Dictionary<string, string> row = new Dictionary<string, string>();
+                for (int i = 0; i < reader.FieldCount; i++)
+                    row[reader.GetName(i).ToLowerInvariant()] = reader.IsDBNull(i) ? null : Convert.ToString(reader.GetValue(i), CultureInfo.InvariantCulture);
+                return row;
+            }
+        }
+
+        // The first column of the first row as text; "" when there is no row.
+        public static string Value(string database, string sql, params object[] values)
+        {
+            Dictionary<string, string> row = Row(database, sql, values);
+            return row == null ? "" : (new List<string>(row.Values)[0] ?? "");
         }
     }
 
