@@ -17,7 +17,7 @@ namespace ChannelProxy.StandIns
         // The loans repaid from IntAccountNumber, each summed up from its schedule as of today.
         static void GET_LOAN_SUMMARY(XElement request, XElement reply)
         {
-            string account = productAccountHolder(request)["account_number"];
+            string account = inquiryAccount(request)["account_number"];
             reply.Add(productList("IntLoans", "Loan", typeof(LoanDetail), Db.Rows(
                 @"SELECT l.CONTRACT_REF AS ContractReferenceNumber, l.AMOUNT AS Amount,
                          coalesce(sum(s.DUE_AMOUNT) FILTER (WHERE s.COMPONENT = 'PRINCIPAL' AND s.PAID_DATE IS NULL), 0.000) AS OutstandingAmount,
@@ -46,7 +46,7 @@ namespace ChannelProxy.StandIns
         {
             Dictionary<string, string> loan = Db.Row("SELECT CONTRACT_REF FROM LOANS WHERE CONTRACT_REF = @p0", field(request, "IntContractReferenceNumber"));
             if (loan == null)
-                throw new BackEndError("20002", "Loan contract not found");
+                throw new BackEndError("OIS0005", "Loan contract not found");
             reply.Add(new XElement("IntContractReferenceNumber", loan["contract_ref"]),
                 productList("IntPaymentSchedule", "Payment", typeof(PaymentRecord), Db.Rows(
                     @"SELECT to_char(DUE_DATE, 'YYYY-MM-DD') AS DueDate, DUE_AMOUNT AS DueAmount, COMPONENT AS Component,
@@ -57,7 +57,7 @@ namespace ChannelProxy.StandIns
         // The standing orders from IntAccountNumber with their next payment date (none after the end date).
         static void GET_SO_SUMMARY(XElement request, XElement reply)
         {
-            string account = productAccountHolder(request)["account_number"];
+            string account = inquiryAccount(request)["account_number"];
             reply.Add(productList("IntStandingOrders", "SODetail", typeof(StandingOrderDetail), Db.Rows(
                 @"SELECT CURRENCY AS Currency, TO_ACCOUNT AS ToAccount,
                          to_char((SELECT min(d) FROM generate_series(FIRST_PAYMENT_DATE, END_DATE,
@@ -86,7 +86,7 @@ namespace ChannelProxy.StandIns
         // The holder of IntAccountNumber and all its products: accounts, cards and loans.
         static void GET_CUSTOMER_PRODUCT_INFO(XElement request, XElement reply)
         {
-            Dictionary<string, string> customer = productAccountHolder(request);
+            Dictionary<string, string> customer = inquiryAccount(request);
             reply.Add(new XElement("IntCIFNumber", customer["cif"]), new XElement("IntName", customer["name_en"]),
                 new XElement("IntMarketSegment", customer["market_segment_code"]),
                 productList("IntInstruments", "Instrument", typeof(ProductInfo), Db.Rows(
@@ -100,17 +100,6 @@ namespace ChannelProxy.StandIns
         {
             reply.Add(productList("IntMinistries", "Ministry", typeof(MinistrySalaryInfo),
                 Db.Rows("SELECT MINISTRY_CODE AS MinistryCode, NAME_EN AS MinistryName FROM MINISTRIES ORDER BY MINISTRY_CODE")));
-        }
-
-        // The account IntAccountNumber with its holder's row; an unknown account is refused.
-        private static Dictionary<string, string> productAccountHolder(XElement request)
-        {
-            Dictionary<string, string> holder = Db.Row(
-                "SELECT a.ACCOUNT_NUMBER, c.CIF, c.NAME_EN, c.MARKET_SEGMENT_CODE FROM ACCOUNTS a JOIN CUSTOMERS c ON c.CIF = a.CIF WHERE a.ACCOUNT_NUMBER = @p0",
-                field(request, "IntAccountNumber"));
-            if (holder == null)
-                throw new BackEndError("20001", "Account not found");
-            return holder;
         }
 
         // <listName> with one <itemName> per row; its children are the row's columns named like itemType's properties.

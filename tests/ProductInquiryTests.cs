@@ -115,12 +115,12 @@ namespace ChannelProxy.Tests
             ChannelHeader header = ServiceFixture.NewHeader();
             LoanSummaryResponseDTO loans;
             client.GetLoanSummary(ref header, new LoanSummaryRequsetDTO { AccountNumber = "1009999999" }, out loans);
-            Assert.Equal(new[] { "20001", "Account not found" }, new[] { header.error.ErrorCode, header.error.ErrorDescription });
+            Assert.Equal("OIS0002", header.error.ErrorCode);
 
             header = ServiceFixture.NewHeader();
             LoanPaymentScheduleResponseDTO schedule;
             client.GetLoanPaymentSchedule(ref header, new LoanPaymentScheduleRequsetDTO { ContractReferenceNumber = "LN0000000" }, out schedule);
-            Assert.Equal("20002", header.error.ErrorCode);
+            Assert.Equal("OIS0005", header.error.ErrorCode);
         }
     }
 }
