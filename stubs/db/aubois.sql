@@ -107,3 +107,11 @@ INSERT INTO CARDS VALUES
     ('4000110000001003', 'C1001', 'DEBIT', 'VISA DEBIT', 'AHMAD ALI', '1001001003', 'KWD', 0, 0, 0, NULL, DATE '2029-01-31', 'ACTIVE'),
     ('4000110000002001', 'C1002', 'DEBIT', 'VISA BUSINESS DEBIT', 'GULF TRADING CO', '1001002001', 'KWD', 0, 0, 0, NULL, DATE '2027-09-30', 'ACTIVE'),
     ('4000110000003001', 'C1003', 'DEBIT', 'VISA DEBIT', 'SARA NASSER', '1001003001', 'KWD', 0, 0, 0, NULL, DATE '2028-05-31', 'ACTIVE');
+
+-- The balance query of Web.config WELBELOR_GET_ACCOUNT_BALANCE_QUERY (ChannelProxyService.7.cs getAccountBalanceFromOIS):
+-- message id|account|currency|code|description|balance|CIF; code 00000, or OIS0002 for an unknown account.
+CREATE OR REPLACE FUNCTION GET_ACCOUNT_BALANCE(p_message_id varchar, p_account varchar) RETURNS varchar AS $$
+    SELECT COALESCE((SELECT p_message_id || '|' || ACCOUNT_NUMBER || '|' || CURRENCY || '|00000|OK|' || BALANCE || '|' || CIF
+                     FROM ACCOUNTS WHERE ACCOUNT_NUMBER = p_account),
+                    p_message_id || '|' || p_account || '||OIS0002|Account not found||')
+$$ LANGUAGE sql;
