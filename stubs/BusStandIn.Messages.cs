@@ -15,7 +15,7 @@ namespace ChannelProxy.StandIns
             MobileUpdate.REQUEST_MESSAGE request = read<MobileUpdate.WELBELOR_MESSAGE>(requestXml).requestMessage;
             MobileUpdate.customer customer = request.requestBody.sendRequest.Customer;
             bool updated = Db.Execute("UPDATE CUSTOMERS SET MOBILE_NO = @p0, MOBILE_OPERATOR = @p1 WHERE CIF = @p2",
-                customer.Mobile, customer.Provider, request.requestHeader.CustID) == 1;
+                customer.Mobile, customer.Provider, request.requestHeader.CustID);
             MobileUpdate.Return result = updated ? new MobileUpdate.Return { Code = OisFnsStandIn.OK, Desc = "OK" }
                 : new MobileUpdate.Return { Code = "CUS0001", Desc = "Customer not found" };
             return write(new MobileUpdate.WELBELOR_MESSAGE
@@ -29,7 +29,7 @@ namespace ChannelProxy.StandIns
         {
             SMS.SEND_SMS_RQ sms = read<SMS.WELBELOR_MESSAGE>(requestXml).requestMessage.requestBody.sendSMSRequest;
             bool sent = !string.IsNullOrEmpty(sms.ToAddr)
-                && Db.Execute("INSERT INTO SENT_SMS (TO_ADDR, BODY, LOCALE) VALUES (@p0, @p1, @p2)", sms.ToAddr, sms.Body, sms.Locale) == 1;
+                && Db.Execute("INSERT INTO SENT_SMS (TO_ADDR, BODY, LOCALE) VALUES (@p0, @p1, @p2)", sms.ToAddr, sms.Body, sms.Locale);
             SMS.Return result = sent ? new SMS.Return { Code = OisFnsStandIn.OK, Desc = "OK" }
                 : new SMS.Return { Code = "SMS0001", Desc = "No destination address" };
             return write(new SMS.WELBELOR_MESSAGE

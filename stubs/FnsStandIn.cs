@@ -26,7 +26,7 @@ namespace ChannelProxy.StandIns
 
         static void FNS_USER_SIGN_OFF(XElement request, XElement reply)
         {
-            if (Db.Execute("DELETE FROM FNS_SIGN_ONS WHERE TELLER_ID = @p0", field(request, "IntTellerID")) == 0)
+            if (!Db.Execute("DELETE FROM FNS_SIGN_ONS WHERE TELLER_ID = @p0", field(request, "IntTellerID")))
                 throw new BackEndError(FnsNotSignedOn, "Teller [" + field(request, "IntTellerID") + "] is not signed on");
         }
 

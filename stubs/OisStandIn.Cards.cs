@@ -94,7 +94,7 @@ namespace ChannelProxy.StandIns
         private static void STOP_DEBIT_CARD(XElement request, XElement reply)
         {
             string number = field(request, "IntCardNumber"), account = field(request, "IntAccountNumber");
-            if (Db.Execute("UPDATE CARDS SET STATUS = 'STOPPED' WHERE CARD_NUMBER = @p0 AND ACCOUNT_NUMBER = @p1 AND CARD_TYPE = 'DEBIT' AND STATUS <> 'STOPPED'", number, account) > 0)
+            if (Db.Execute("UPDATE CARDS SET STATUS = 'STOPPED' WHERE CARD_NUMBER = @p0 AND ACCOUNT_NUMBER = @p1 AND CARD_TYPE = 'DEBIT' AND STATUS <> 'STOPPED'", number, account))
                 return;
             if (Db.Row("SELECT 1 FROM CARDS WHERE CARD_NUMBER = @p0 AND ACCOUNT_NUMBER = @p1 AND CARD_TYPE = 'DEBIT'", number, account) == null)
                 throw new BackEndError(CardNotFound, "Debit card not found on account " + account);

@@ -122,7 +122,7 @@ namespace ChannelProxy.StandIns
         private static bool setStatus(string identityNumber, string moduleKey, string statusCode)
         {
             return Db.Execute("UPDATE OTPS SET STATUS_CODE = @p2, UPDATED_ON = LOCALTIMESTAMP WHERE IDENTITY_NUMBER = @p0 AND MODULE_KEY = @p1",
-                identityNumber ?? "", moduleKey ?? "", statusCode) > 0;
+                identityNumber ?? "", moduleKey ?? "", statusCode);
         }
 
         // Sets the header's error; true when it is the success code.

@@ -39,7 +39,7 @@ namespace ChannelProxy.StandIns
         {
             if (string.IsNullOrEmpty(newEncryptedPIN))
                 return answer(header, "TPIN0003", "New PIN is missing");
-            if (Db.Execute("UPDATE TPINS SET ENCRYPTED_PIN = @p1, UPDATED_ON = LOCALTIMESTAMP WHERE IDENTITY_NUMBER = @p0", IdentityNumber ?? "", newEncryptedPIN) == 0)
+            if (!Db.Execute("UPDATE TPINS SET ENCRYPTED_PIN = @p1, UPDATED_ON = LOCALTIMESTAMP WHERE IDENTITY_NUMBER = @p0", IdentityNumber ?? "", newEncryptedPIN))
                 return answer(header, "TPIN0001", "TPIN not found");
             return answer(header, OK, "TPIN changed");
         }
