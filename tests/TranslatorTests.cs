@@ -1,10 +1,13 @@
 using System.Collections.Generic;
 using System.Configuration;
+using System.IO;
+using System.Runtime.Serialization;
 using System.Xml.Linq;
 using FENVIVIA.EAI.Translator.DTOs;
 using FENVIVIA.EAI.Translator.MO;
 using FENVIVIA.EAI.WELBELOR.BPE;
 using FENVIVIA.EAI.WELBELOR.Messaging.DTO.Account;
+using FENVIVIA.EAI.WELBELOR.Messaging.DTO.Customer;
 using Xunit;
 
 namespace ChannelProxy.Tests
@@ -54,6 +57,27 @@ namespace ChannelProxy.Tests
             AccountDetailResponseDTO detail = (AccountDetailResponseDTO)prepareChannelProxyResponse(typeof(AccountDetailResponseDTO), "X", "CC");
             Assert.Equal("1001", detail.AccountDetail.AccountNumber);
             Assert.Equal("Dormant", Assert.Single(detail.AccountDetail.ExceptionMessages).Message);
+        }
+
+        // The detail DTOs are data contracts too: their exception messages keep the text under DataContractSerializer.
+        [Fact]
+        public void ExceptionMessages_KeepTheirTextUnderTheDataContractSerializer()
+        {
+            AccountExtendedDetail account = roundTrip(new AccountExtendedDetail { ExceptionMessages = new[] { new ExceptionMessage { Message = "Dormant" } } });
+            Assert.Equal("Dormant", Assert.Single(account.ExceptionMessages).Message);
+            CustomerDetail customer = roundTrip(new CustomerDetail { ExceptionMessages = new[] { new CustomerExceptionMessage { Message = "Deceased" } } });
+            Assert.Equal("Deceased", Assert.Single(customer.ExceptionMessages).Message);
+        }
+
+        private static T roundTrip<T>(T value)
+        {
+            DataContractSerializer serializer = new DataContractSerializer(typeof(T));
+            using (MemoryStream stream = new MemoryStream())
+            {
+                serializer.WriteObject(stream, value);
+                stream.Position = 0;
+                return (T)serializer.ReadObject(stream);
+            }
         }
     }
 }

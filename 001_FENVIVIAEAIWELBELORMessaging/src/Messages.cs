@@ -43,7 +43,7 @@ namespace FENVIVIA.EAI.WELBELOR.Messaging
             }
             catch (Exception ex)
             {
-                throw new Exception("Unable to Generate Header",ex.InnerException);
+                throw new Exception("Unable to Generate Header",ex);
             }
             
             return true;
@@ -282,7 +282,7 @@ namespace FENVIVIA.EAI.WELBELOR.Messaging
             }
             catch (Exception ex)
             {
-                throw new Exception("Unable to Process Header", ex.InnerException);
+                throw new Exception("Unable to Process Header", ex);
             }
             
 

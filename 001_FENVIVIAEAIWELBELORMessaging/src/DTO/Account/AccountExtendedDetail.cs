@@ -134,10 +134,10 @@ namespace FENVIVIA.EAI.WELBELOR.Messaging.DTO.Account
     public class ExceptionMessage
     {
         /// <summary>
-        /// This is a public field with no DataMember attribute, and the class is a DataContract, so
-        /// DataContractSerializer leaves it out. XmlSerializer still writes public fields, so the
-        /// text only travels over the XML path.
+        /// A public field: XmlSerializer writes it as it is, DataContractSerializer through its
+        /// DataMember attribute.
         /// </summary>
+        [DataMember]
         public string Message;
     }
 }

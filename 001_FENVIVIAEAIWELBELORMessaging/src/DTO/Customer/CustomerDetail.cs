@@ -93,6 +93,7 @@ namespace FENVIVIA.EAI.WELBELOR.Messaging.DTO.Customer
     [DataContract]
     public class CustomerExceptionMessage
     {
+        [DataMember]
         public string Message;
     }
 }
