@@ -125,11 +125,13 @@ namespace ChannelProxy.Tests
             registerPin("C6006", CUST_TYPE.TPIN, PIN_TYPE.TPIN, "5");
             ChannelHeader auth = ServiceFixture.NewHeader();
             auth.TransactionType = "TPIN_AUTH";
-            client.UpdatePINInformation(ref auth, new CustomerPINInfo { IDENTITY_NUMBER = "6006000001" }, new UpdateCustomerPINErrorDTO { ErrorCode = "000" });
+            client.UpdatePINInformation(ref auth, new CustomerPINInfo { IDENTITY_NUMBER = "6006000001", LAST_PIN_CHANGE_DATE = "2026-12-01 10:30:00" },
+                new UpdateCustomerPINErrorDTO { ErrorCode = "000" });
             Assert.Equal(OK, auth.error.ErrorCode);
             Dictionary<string, string> pin = pinInfo("C6006");
             Assert.NotNull(pin["last_succesful_auth_date"]);
             Assert.NotNull(pin["last_pin_entry_date"]);
+            Assert.Equal(new DateTime(2026, 12, 1, 10, 30, 0), DateTime.Parse(pin["last_pin_change_date"], CultureInfo.InvariantCulture));
             Assert.Equal("C6006", transactionLog(auth)["customer_id"]);
 
             ChannelHeader retry = ServiceFixture.NewHeader();

@@ -29,7 +29,8 @@ namespace ChannelProxy.Tests
                 CUST_TYPE_CODE = ((int)CUST_TYPE.NEW).ToString(),
                 PIN_TYPE_CODE = ((int)PIN_TYPE.NONE).ToString(),
                 CUSTOMER_STATUS_CODE = ((int)CUST_STATUS.OTP_GENERATED).ToString(),
-                LAST_PIN_GENERATION_DATE = "GETDATE()"
+                LAST_PIN_GENERATION_DATE = "GETDATE()",
+                LAST_PIN_CHANGE_DATE = "2026-12-01 10:30:00"
             };
             Assert.True(info.Add());
 
@@ -37,6 +38,7 @@ namespace ChannelProxy.Tests
             Assert.Equal("NEW", stored.CUST_TYPE_CODE_DESC);
             Assert.Equal("OTP_GENERATED", stored.CUSTOMER_STATUS_CODE_DESC);
             Assert.Equal("3", stored.AVAILABLE_IVR_RETRIES);
+            Assert.Equal(new DateTime(2026, 12, 1, 10, 30, 0), DateTime.Parse(stored.LAST_PIN_CHANGE_DATE));
 
             Assert.True(new CustomerPINInfo
             {
@@ -58,9 +60,10 @@ namespace ChannelProxy.Tests
         }
 
         [Fact]
-        public void CardSAF_AddStoresThePayment()
+        public void CardSAF_AddStoresThePaymentAndFailedRetriesCount()
         {
             string transId = NewId("T");
+            int recordId = new Random().Next(1000, int.MaxValue);
             cardSAF saf = new cardSAF
             {
                 trans_id = transId,
@@ -69,13 +72,20 @@ namespace ChannelProxy.Tests
                 fld01 = "CIF001",
                 is_processed = "N",
                 last_retry_time = DateTime.Now.ToShortTimeString(),
-                recordid = 7,
+                recordid = recordId,
                 retry_count = 0
             };
             Assert.True(saf.Add());
             cardSAF stored = saf.GetCCSAFRecords().Single(r => r.trans_id == transId);
             Assert.Equal("CIF001", stored.fld01);
-            Assert.Equal(7, stored.recordid);
+            Assert.Equal(recordId, stored.recordid);
+
+            // Each failed retry adds one to the stored count that NI_SAF_MAX_RETRY_COUNT bounds.
+            Assert.True(saf.updateStatus(recordId, eCCSAFStatus.N));
+            Assert.True(saf.updateStatus(recordId, eCCSAFStatus.N));
+            stored = saf.GetCCSAFRecord(recordId);
+            Assert.Equal(2, stored.retry_count);
+            Assert.Equal("N", stored.is_processed);
         }
 
         [Fact]

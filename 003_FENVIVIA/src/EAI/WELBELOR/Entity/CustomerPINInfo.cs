@@ -130,6 +130,20 @@ namespace FENVIVIA.EAI.WELBELOR.Entity
             return value.Replace("'", "''");
         }
 
+        // The values that the INSERT or UPDATE being prepared binds as @p0, @p1, ...
+        private List<object> statementValues = new List<object>();
+
+        // A date or a retry count for the INSERT or UPDATE. GETDATE() and the retry increment are SQL that the
+        // callers set on purpose; any other value binds as a parameter.
+        private string statementValue(string value, bool isDate)
+        {
+            string sql = value.Trim().ToUpper();
+            if (sql == "GETDATE()" || sql == "UTILIZED_IVR_RETRIES + 1")
+                return value;
+            statementValues.Add(isDate ? (object)Convert.ToDateTime(value) : Convert.ToInt32(value));
+            return "@p" + (statementValues.Count - 1);
+        }
+
         private string prepareSearchWhereClause()
         {
             string strwhereClause = " WHERE  -1 = -1 AND CP.IS_DELETED <> 1";
@@ -359,7 +373,7 @@ namespace FENVIVIA.EAI.WELBELOR.Entity
                 Logger.logDebug(this.ModuleName, strMethodName,
                     "Inserting", Logger.LOGLEVEL.TRACE);
 
-                bRetValue = dbHelper.ExecuteNonQuery(Query);
+                bRetValue = dbHelper.ExecuteNonQuery(Query, statementValues.ToArray());
 
                 Logger.logDebug(this.ModuleName, strMethodName,
                     "Insert Result: " + bRetValue.ToString(), Logger.LOGLEVEL.TRACE);
@@ -385,6 +399,7 @@ namespace FENVIVIA.EAI.WELBELOR.Entity
         private string prepareInsertStatement()
         {
             string InsertClause = @" INSERT INTO CUSTOMER_PIN_INFO (";
+            statementValues.Clear();
 
             string ValueClause = @" VALUES(";
 
@@ -402,7 +417,7 @@ namespace FENVIVIA.EAI.WELBELOR.Entity
             if ((CUST_TYPE_CODE != null) && (CUST_TYPE_CODE != ""))
             {
                 InsertClause = InsertClause + ", CUST_TYPE_CODE";
-                ValueClause = ValueClause + ", '" + CUST_TYPE_CODE.Replace("'", "~") + "'";
+                ValueClause = ValueClause + ", '" + EscapeSqlValue(CUST_TYPE_CODE) + "'";
             }
 
             InsertClause = InsertClause + ", MAX_IVR_RETRIES";
@@ -438,31 +453,31 @@ namespace FENVIVIA.EAI.WELBELOR.Entity
             if ((LAST_PIN_CHANGE_DATE != null) && (LAST_PIN_CHANGE_DATE != ""))
             {
                 InsertClause = InsertClause + ", LAST_PIN_CHANGE_DATE";
-                ValueClause = ValueClause + ", " + LAST_PIN_CHANGE_DATE;
+                ValueClause = ValueClause + ", " + statementValue(LAST_PIN_CHANGE_DATE, true);
             }
 
             if ((LAST_PIN_ENTRY_DATE != null) && (LAST_PIN_ENTRY_DATE != ""))
             {
                 InsertClause = InsertClause + ", LAST_PIN_ENTRY_DATE";
-                ValueClause = ValueClause + ", " + LAST_PIN_ENTRY_DATE;
+                ValueClause = ValueClause + ", " + statementValue(LAST_PIN_ENTRY_DATE, true);
             }
 
             if ((LAST_SUCCESFUL_AUTH_DATE != null) && (LAST_SUCCESFUL_AUTH_DATE != ""))
             {
                 InsertClause = InsertClause + ", LAST_SUCCESFUL_AUTH_DATE";
-                ValueClause = ValueClause + ", " + LAST_SUCCESFUL_AUTH_DATE;
+                ValueClause = ValueClause + ", " + statementValue(LAST_SUCCESFUL_AUTH_DATE, true);
             }
 
             if ((LAST_PIN_GENERATION_DATE != null) && (LAST_PIN_GENERATION_DATE != ""))
             {
                 InsertClause = InsertClause + ", LAST_PIN_GENERATION_DATE";
-                ValueClause = ValueClause + ", " + LAST_PIN_GENERATION_DATE;
+                ValueClause = ValueClause + ", " + statementValue(LAST_PIN_GENERATION_DATE, true);
             }
 
             if ((LAST_STATUS_UPDATE_DATE != null) && (LAST_STATUS_UPDATE_DATE != ""))
             {
                 InsertClause = InsertClause + ", LAST_STATUS_UPDATE_DATE";
-                ValueClause = ValueClause + ", " + LAST_STATUS_UPDATE_DATE;
+                ValueClause = ValueClause + ", " + statementValue(LAST_STATUS_UPDATE_DATE, true);
             }
 
             if ((AUTHORIZED_BY != null) && (AUTHORIZED_BY != ""))
@@ -478,7 +493,7 @@ namespace FENVIVIA.EAI.WELBELOR.Entity
 
             InsertClause = InsertClause + ", CREATED_BY"
                                         + ", CREATED_ON";
-            ValueClause = ValueClause + ", '" + this.CREATED_BY.Replace("'", "~") + "'"
+            ValueClause = ValueClause + ", '" + EscapeSqlValue(this.CREATED_BY) + "'"
                                       + ", getdate()";
 
             InsertClause += ")";
@@ -494,6 +509,7 @@ namespace FENVIVIA.EAI.WELBELOR.Entity
             string UpdateClause = @" UPDATE CUSTOMER_PIN_INFO SET";
 
             string InsertClause = UpdateClause;
+            statementValues.Clear();
 
             if ((UPDATED_BY == null) || (UPDATED_BY == ""))
             {
@@ -510,61 +526,61 @@ namespace FENVIVIA.EAI.WELBELOR.Entity
             if ((CUST_TYPE_CODE != null) && (CUST_TYPE_CODE != ""))
             {
                 UpdateClause = ", CUST_TYPE_CODE=";
-                InsertClause = InsertClause + UpdateClause + " '" + CUST_TYPE_CODE.Replace("'", "~") + "'";
+                InsertClause = InsertClause + UpdateClause + " '" + EscapeSqlValue(CUST_TYPE_CODE) + "'";
             }
 
             if ((PIN_TYPE_CODE != null) && (PIN_TYPE_CODE != ""))
             {
                 UpdateClause = ", PIN_TYPE_CODE=";
-                InsertClause = InsertClause + UpdateClause + " '" + PIN_TYPE_CODE.Replace("'", "~") + "'";
+                InsertClause = InsertClause + UpdateClause + " '" + EscapeSqlValue(PIN_TYPE_CODE) + "'";
             }
 
             if ((CUSTOMER_STATUS_CODE != null) && (CUSTOMER_STATUS_CODE != ""))
             {
                 UpdateClause = ", CUSTOMER_STATUS_CODE=";
-                InsertClause = InsertClause + UpdateClause + " '" + CUSTOMER_STATUS_CODE.Replace("'", "~") + "'";
+                InsertClause = InsertClause + UpdateClause + " '" + EscapeSqlValue(CUSTOMER_STATUS_CODE) + "'";
             }
 
             if ((UTILIZED_IVR_RETRIES != null) && (UTILIZED_IVR_RETRIES != ""))
             {
                 UpdateClause = ", UTILIZED_IVR_RETRIES=";
-                InsertClause = InsertClause + UpdateClause + " " + UTILIZED_IVR_RETRIES.Replace("'", "~");
+                InsertClause = InsertClause + UpdateClause + " " + statementValue(UTILIZED_IVR_RETRIES, false);
             }
 
             if ((LAST_PIN_CHANGE_DATE != null) && (LAST_PIN_CHANGE_DATE != ""))
             {
                 UpdateClause = ", LAST_PIN_CHANGE_DATE=";
-                InsertClause = InsertClause + UpdateClause + " " + LAST_PIN_CHANGE_DATE.Replace("'", "~");
+                InsertClause = InsertClause + UpdateClause + " " + statementValue(LAST_PIN_CHANGE_DATE, true);
             }
 
             if ((LAST_PIN_ENTRY_DATE != null) && (LAST_PIN_ENTRY_DATE != ""))
             {
                 UpdateClause = ", LAST_PIN_ENTRY_DATE=";
-                InsertClause = InsertClause + UpdateClause + " " + LAST_PIN_ENTRY_DATE.Replace("'", "~");
+                InsertClause = InsertClause + UpdateClause + " " + statementValue(LAST_PIN_ENTRY_DATE, true);
             }
 
             if ((LAST_SUCCESFUL_AUTH_DATE != null) && (LAST_SUCCESFUL_AUTH_DATE != ""))
             {
                 UpdateClause = ", LAST_SUCCESFUL_AUTH_DATE=";
-                InsertClause = InsertClause + UpdateClause + " " + LAST_SUCCESFUL_AUTH_DATE.Replace("'", "~");
+                InsertClause = InsertClause + UpdateClause + " " + statementValue(LAST_SUCCESFUL_AUTH_DATE, true);
             }
 
             if ((LAST_PIN_GENERATION_DATE != null) && (LAST_PIN_GENERATION_DATE != ""))
             {
                 UpdateClause = ", LAST_PIN_GENERATION_DATE=";
-                InsertClause = InsertClause + UpdateClause + " " + LAST_PIN_GENERATION_DATE.Replace("'", "~");
+                InsertClause = InsertClause + UpdateClause + " " + statementValue(LAST_PIN_GENERATION_DATE, true);
             }
 
             if ((LAST_STATUS_UPDATE_DATE != null) && (LAST_STATUS_UPDATE_DATE != ""))
             {
                 UpdateClause = ", LAST_STATUS_UPDATE_DATE=";
-                InsertClause = InsertClause + UpdateClause + " " + LAST_STATUS_UPDATE_DATE.Replace("'", "~");
+                InsertClause = InsertClause + UpdateClause + " " + statementValue(LAST_STATUS_UPDATE_DATE, true);
             }
 
             if ((AUTHORIZED_BY != null) && (AUTHORIZED_BY != ""))
             {
                 UpdateClause = ", AUTHORIZED_BY=";
-                InsertClause = InsertClause + UpdateClause + " '" + AUTHORIZED_BY.Replace("'", "~")+ "'";
+                InsertClause = InsertClause + UpdateClause + " '" + EscapeSqlValue(AUTHORIZED_BY) + "'";
             }
 
             return InsertClause;
@@ -631,7 +647,7 @@ namespace FENVIVIA.EAI.WELBELOR.Entity
                 Logger.logDebug(this.ModuleName, strMethodName,
                     "Updating", Logger.LOGLEVEL.TRACE);
 
-                bRetValue = dbHelper.ExecuteNonQuery(Query);
+                bRetValue = dbHelper.ExecuteNonQuery(Query, statementValues.ToArray());
 
                 Logger.logDebug(this.ModuleName, strMethodName,
                     "Update Result: " + bRetValue.ToString(), Logger.LOGLEVEL.TRACE);

@@ -94,7 +94,7 @@ namespace FENVIVIA.EAI.WELBELOR.Entity.CustomerProduct.Cards
             {
                 Logger.logDebug(this.ModuleName, METHOD_NAME, "**********Entered Method**********", Logger.LOGLEVEL.DEBUGINF);
 
-                String sqlQuery = prepareSearchStatementForProcessing();
+                String sqlQuery = prepareSearchStatementForProcessing(_ccSAFStatus);
                 ccSAFList = GetSAFRecordsHelper(sqlQuery);
 
                 if (ccSAFList != null && ccSAFList.Count() > 0)
@@ -235,22 +235,22 @@ namespace FENVIVIA.EAI.WELBELOR.Entity.CustomerProduct.Cards
         public bool updateStatus(int _recordID, CCSAFStatus _status, int _retrycount = -1)
         {
 
-            if (retry_count < 0 && _status != default(CCSAFStatus))
+            if (_retrycount < 0 && _status != default(CCSAFStatus))
             {
                 CreditCardSAF currentCCSAF = GetCCSAFRecord(_recordID);
-                _retrycount -= 1;
+                _retrycount = currentCCSAF.retry_count;
             }
                 
             CreditCardSAF ccSAF = new CreditCardSAF();
 
             ccSAF.recordid = _recordID;
             ccSAF.is_processed = _status.ToString();
-            if (_status != default(CCSAFStatus))
+            if (_status == default(CCSAFStatus))
             { }
             else
             {
                 ccSAF.last_retry_time = "SYSDATE";
-                ccSAF.retry_count = _retrycount - 1;
+                ccSAF.retry_count = _retrycount + 1;
             }
             bool ret = ccSAF.Update();
             return ret;
@@ -408,6 +408,11 @@ namespace FENVIVIA.EAI.WELBELOR.Entity.CustomerProduct.Cards
             if (retrieveStatus != null && retrieveStatus != "")
             {
                 sqlQuery += " AND is_processed IN (" + retrieveStatus + ")";
+            }
+            if (_ccSAFStatusList != null)
+            {
+                string sStatus = String.Join(",", _ccSAFStatusList.Select(a => "'" + a.ToString() + "'"));
+                sqlQuery += " AND is_processed NOT IN (" + sStatus + ")";
             }
             sqlQuery += " AND ROWNUM <= " + batchSize.ToString();
             return sqlQuery;

@@ -261,7 +261,7 @@ namespace FENVIVIA.EAI.WELBELOR.Entity.MW.CardSAF
             {
                 Logger.logDebug(ModuleName, methodName, "**********Entered Method**********");
 
-                string sqlQuery = prepareSearchStatementForProcessing(null);
+                string sqlQuery = prepareSearchStatementForProcessing(_eCCSAFStatus);
                 lstCardSAF = GetSAFRecordsHelper(sqlQuery);
 
                 if (lstCardSAF != null && lstCardSAF.Count() > 0)
@@ -413,23 +413,23 @@ namespace FENVIVIA.EAI.WELBELOR.Entity.MW.CardSAF
 
         public bool updateStatus(int _recordID, eCCSAFStatus _status, int _retrycount = -1)
         {
-            if (retry_count < 0 && _status != eCCSAFStatus.P)
+            if (_retrycount < 0 && _status != eCCSAFStatus.P)
             {
                 cardSAF _cardSAF = GetCCSAFRecord(_recordID);
-                _retrycount--;
+                _retrycount = _cardSAF.retry_count;
             }
 
             cardSAF cardSAF = new cardSAF();
             cardSAF.recordid = _recordID;
             cardSAF.is_processed = _status.ToString();
 
-            if (_status != eCCSAFStatus.P)
+            if (_status == eCCSAFStatus.P)
             {
             }
             else
             {
                 cardSAF.last_retry_time = "SYSDATE";
-                cardSAF.retry_count = _retrycount - 1;
+                cardSAF.retry_count = _retrycount + 1;
             }
 
             bool bResult = cardSAF.Update();
@@ -603,6 +603,14 @@ namespace FENVIVIA.EAI.WELBELOR.Entity.MW.CardSAF
             {
                 whereSQL = whereSQL + " AND is_processed IN (" + sStatus + ")";
             }
+
+            if (_eCCSAFStatusList != null)
+            {
+                string strStatuses = string.Join(",", _eCCSAFStatusList.Select(a => "'" + a.ToString() + "'"));
+                whereSQL = whereSQL + " AND is_processed NOT IN (" + strStatuses + ")";
+            }
+
+            whereSQL = whereSQL + " LIMIT " + sBatchCount.ToString();
             
             Logger.logDebug(ModuleName, "prepareSearchStatementForProcessing", "############### QUERY whereSQL : " + whereSQL);
 
@@ -623,7 +631,7 @@ namespace FENVIVIA.EAI.WELBELOR.Entity.MW.CardSAF
             {
                 sqlQuery = ", last_retry_time = ";
                 if (string.Equals(last_retry_time.Trim(), "SYSDATE", StringComparison.OrdinalIgnoreCase))
-                    valuesSQL = valuesSQL + sqlQuery + " SYSDATE";
+                    valuesSQL = valuesSQL + sqlQuery + " getdate()";
                 else
                     valuesSQL = valuesSQL + sqlQuery + " '" + last_retry_time.Replace("'", "''") + "'";
             }
