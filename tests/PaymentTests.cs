@@ -177,16 +177,17 @@ namespace ChannelProxy.Tests
         }
 
         [Fact]
-        public void PayBill_ARefusedCardPaymentIsKeptForRetryAndAnsweredOK()
+        public void PayBill_ARefusedCardPaymentIsKeptInSAFAndAnsweredWithTheBusError()
         {
-            decimal from = Balance("7001000001");
+            decimal from = Balance("7001000001"), used = Used("BILL_PAYMENT");
             BillPaymentRequestDTO bill = Bill("02", "4455669999999999", "7001000001", "", "5");
             ChannelHeader header = ServiceFixture.NewHeader();
             BillPaymentResponseDTO response;
             client.PayBill(ref header, bill, out response);
 
-            Assert.Equal(OK, header.error.ErrorCode);
+            Assert.Equal("BPY0001", header.error.ErrorCode);
             Assert.Equal(from, Balance("7001000001"));
+            Assert.Equal(used, Used("BILL_PAYMENT"));
             Assert.Equal(1, SafRows(bill.Description));
             Assert.Equal("445566XXXXXX9999", TestDb.Value("NCRODS", "SELECT fld12 FROM SAF_BILL_PAYMENT WHERE fld13 = @p0", bill.Description));
         }

@@ -178,12 +178,11 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             Logger.logDebug(sClass, sMethod, "**********Entered Method**********", Logger.LOGLEVEL.LOGLEVEL_DEBUG);
             
 
+            DataServiceSoapClient objSoapClient = null;
             try
             {
                 Logger.logDebug(sClass, sMethod, "####################################################### 0 ", Logger.LOGLEVEL.LOGLEVEL_DEBUG);
  
-                DataServiceSoapClient objSoapClient;
-
                 objSoapClient = new DataServiceSoapClient(ConfigurationManager.AppSettings["AUBSMSSERVICE_BINDING"].ToString());
                 Logger.logDebug(sClass, sMethod, "Calling Service [DataServiceSoap] [ProcessRequestString]", Logger.LOGLEVEL.LOGLEVEL_DEBUG);
 
@@ -273,7 +272,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             }
             finally
             {
-               
+                if (objSoapClient != null) objSoapClient.Abort();
             }
 
         }
@@ -401,6 +400,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
                 //Map with Appropriate errors found in the welbelor.config file.
                 setExceptionError(ref header);
+                return;
             }
 
             try
@@ -490,7 +490,9 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                         SendToLocalSAF(ref header, BillPaymentRequest, request.UniqueMsgId);
                         Logger.logDebug(sClass, sMethod, "####################################################### Transaction has been sent to SAF.", Logger.LOGLEVEL.LOGLEVEL_DEBUG);
 
-                        setOK(ref header);
+                        // Only a payment that did not reach the bus is answered OK; one that the bus refused keeps its error.
+                        if (header.error.ErrorCode.Equals(ExceptionError))
+                            setOK(ref header);
                     }
 
                     if (header.error.ErrorCode.Equals(ProcessedOKError))
@@ -598,10 +600,11 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             rs = new BILL_PAYMENT_RS();
             Logger.logDebug(sClass, sMethod, "**********Entered Method**********", Logger.LOGLEVEL.LOGLEVEL_DEBUG);
 
+            DataServiceSoapClient objSoapClient = null;
             try
             {
                 Logger.logDebug(sClass, sMethod, "####################################################### 0 ", Logger.LOGLEVEL.LOGLEVEL_DEBUG);
-                DataServiceSoapClient objSoapClient = new DataServiceSoapClient(ConfigurationManager.AppSettings["AUBSMSSERVICE_BINDING"].ToString());
+                objSoapClient = new DataServiceSoapClient(ConfigurationManager.AppSettings["AUBSMSSERVICE_BINDING"].ToString());
                 Logger.logDebug(sClass, sMethod, "Calling Service [DataServiceSoap] [ProcessRequestString]", Logger.LOGLEVEL.LOGLEVEL_DEBUG);
 
                 sRequest = prepareBillPaymentRequest(ref _header, request);
@@ -668,7 +671,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             }
             finally
             {
-
+                if (objSoapClient != null) objSoapClient.Abort();
             }
         }
 

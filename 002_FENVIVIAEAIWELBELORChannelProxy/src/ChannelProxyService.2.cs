@@ -293,9 +293,10 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 // Failures of the back-end call map the exception message straight into the header
                 // and return. They skip the outer catch and its logging, but the finally block
                 // still runs.
+                PasswordManagerServiceClient _fenviviaOTPManager = null;
                 try
                 {
-                    PasswordManagerServiceClient _fenviviaOTPManager = new PasswordManagerServiceClient(ConfigurationManager.AppSettings["OTPMANAGEMENTSERVICE_BINDING"].ToString());
+                    _fenviviaOTPManager = new PasswordManagerServiceClient(ConfigurationManager.AppSettings["OTPMANAGEMENTSERVICE_BINDING"].ToString());
                     Header _fenviviaHeader = new Header();
                     prepareFENVIVIABankEndHeader(ref _fenviviaHeader, header);
                     Logger.logDebug(_class, _method, "Calling Service [OTPManagementService] [GetOTPStatus]", Logger.LOGLEVEL.INFO);
@@ -317,6 +318,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 }
                 catch (Exception ex)
                 {
+                    if (_fenviviaOTPManager != null) _fenviviaOTPManager.Abort();
                     mapFENVIVIAError(ref header, ExceptionError, ex.Message);
                     return;
                 }
@@ -363,9 +365,10 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 Logger.logDebug(_class, _method, "Adding to TranLog", Logger.LOGLEVEL.DEBUG);
                 _tranLogger.addtoTranLog(ref tranLog);
 
+                PasswordManagerServiceClient _fenviviaOTPManager = null;
                 try
                 {
-                    PasswordManagerServiceClient _fenviviaOTPManager = new PasswordManagerServiceClient(ConfigurationManager.AppSettings["OTPMANAGEMENTSERVICE_BINDING"].ToString());
+                    _fenviviaOTPManager = new PasswordManagerServiceClient(ConfigurationManager.AppSettings["OTPMANAGEMENTSERVICE_BINDING"].ToString());
                     Header _fenviviaHeader = new Header();
                     prepareFENVIVIABankEndHeader(ref _fenviviaHeader, header);
                     Logger.logDebug(_class, _method, "Calling Service [OTPManagementService] [GenerateOTPWithExpiry]", Logger.LOGLEVEL.INFO);
@@ -491,6 +494,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 }
                 catch (Exception ex)
                 {
+                    if (_fenviviaOTPManager != null) _fenviviaOTPManager.Abort();
                     mapFENVIVIAError(ref header, ExceptionError, ex.Message);
                     return;
                 }
@@ -531,9 +535,10 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 Logger.logDebug(_class, _method, "Adding to TranLog", Logger.LOGLEVEL.DEBUG);
                 _tranLogger.addtoTranLog(ref tranLog);
 
+                PasswordManagerServiceClient _fenviviaOTPManager = null;
                 try
                 {
-                    PasswordManagerServiceClient _fenviviaOTPManager = new PasswordManagerServiceClient(ConfigurationManager.AppSettings["OTPMANAGEMENTSERVICE_BINDING"].ToString());
+                    _fenviviaOTPManager = new PasswordManagerServiceClient(ConfigurationManager.AppSettings["OTPMANAGEMENTSERVICE_BINDING"].ToString());
                     Header _fenviviaHeader = new Header();
                     prepareFENVIVIABankEndHeader(ref _fenviviaHeader, header);
                     Logger.logDebug(_class, _method, "Calling Service [OTPManagementService] [GenerateOTPWithExpiry]", Logger.LOGLEVEL.INFO);
@@ -573,6 +578,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 }
                 catch (Exception ex)
                 {
+                    if (_fenviviaOTPManager != null) _fenviviaOTPManager.Abort();
                     mapFENVIVIAError(ref header, ExceptionError, ex.Message);
                     return;
                 }

@@ -60,9 +60,10 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
                 tranLogger.addtoTranLog(ref tranLog); //#1
 
+                PasswordManagerServiceClient client = null;
                 try
                 {
-                    PasswordManagerServiceClient client = new PasswordManagerServiceClient(ConfigurationManager.AppSettings["OTPMANAGEMENTSERVICE_BINDING"].ToString());
+                    client = new PasswordManagerServiceClient(ConfigurationManager.AppSettings["OTPMANAGEMENTSERVICE_BINDING"].ToString());
                     FENVIVIA.EAI.Entity.Header FENVIVIAHeader = new FENVIVIA.EAI.Entity.Header();
                     prepareFENVIVIABankEndHeader(ref FENVIVIAHeader, header);
                     Logger.logDebug(procName, callingMethod, "Calling Service [OTPManagementService] [GenerateOTPWithExpiry]");
@@ -129,6 +130,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 }
                 catch (Exception ex)
                 {
+                    if (client != null) client.Abort();
                     //map exception to EAI generic error code.
                     mapFENVIVIAError(ref header, ExceptionError, ex.Message);
                     // Returning here still runs the outer finally, so the transaction log entry
@@ -189,9 +191,10 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
                 tranLogger.addtoTranLog(ref tranLog); //#1
 
+                PasswordManagerServiceClient client = null;
                 try
                 {
-                    PasswordManagerServiceClient client = new PasswordManagerServiceClient(ConfigurationManager.AppSettings["OTPMANAGEMENTSERVICE_BINDING"].ToString());
+                    client = new PasswordManagerServiceClient(ConfigurationManager.AppSettings["OTPMANAGEMENTSERVICE_BINDING"].ToString());
                     FENVIVIA.EAI.Entity.Header FENVIVIAHeader = new FENVIVIA.EAI.Entity.Header();
                     prepareFENVIVIABankEndHeader(ref FENVIVIAHeader, header);
                     Logger.logDebug(procName, callingMethod, "Calling Service [OTPManagementService] [VerifyEncryptedOTPPassword]");
@@ -209,6 +212,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 }
                 catch (Exception ex)
                 {
+                    if (client != null) client.Abort();
                     //map exception to EAI generic error code.
                     mapFENVIVIAError(ref header, ExceptionError, ex.Message);
                     return;
@@ -266,9 +270,10 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
                 tranLogger.addtoTranLog(ref tranLog); //#1
 
+                PasswordManagerServiceClient client = null;
                 try
                 {
-                    PasswordManagerServiceClient client = new PasswordManagerServiceClient(ConfigurationManager.AppSettings["OTPMANAGEMENTSERVICE_BINDING"].ToString());
+                    client = new PasswordManagerServiceClient(ConfigurationManager.AppSettings["OTPMANAGEMENTSERVICE_BINDING"].ToString());
                     FENVIVIA.EAI.Entity.Header FENVIVIAHeader = new FENVIVIA.EAI.Entity.Header();
                     prepareFENVIVIABankEndHeader(ref FENVIVIAHeader, header);
                     Logger.logDebug(procName, callingMethod, "Calling Service [OTPManagementService] [GetOTPStatus]");
@@ -287,11 +292,12 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                         mapFENVIVIAError(ref header, FENVIVIAHeader);
                     }
                     // The client is closed after the error mapping. If the mapping throws, Close
-                    // is skipped and the inner catch reports an exception error instead.
+                    // is skipped and the inner catch aborts the client and reports an exception error instead.
                     client.Close();
                 }
                 catch (Exception ex)
                 {
+                    if (client != null) client.Abort();
                     //map exception to EAI generic error code.
                     mapFENVIVIAError(ref header, ExceptionError, ex.Message);
                     return;

@@ -117,6 +117,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
             string strTranID = "";
             #endregion
+            NCRTPINManagement.TPINManagementServiceClient tpinClient = null;
             try
             {
                 strTranID = generateMessageID();
@@ -162,7 +163,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 }
 
                 #region Invoke TPIN Management Service
-                NCRTPINManagement.TPINManagementServiceClient tpinClient = new NCRTPINManagement.TPINManagementServiceClient(ConfigurationManager.AppSettings["TPINMANAGEMENTSERVICE_BINDING"].ToString());
+                tpinClient = new NCRTPINManagement.TPINManagementServiceClient(ConfigurationManager.AppSettings["TPINMANAGEMENTSERVICE_BINDING"].ToString());
                 FENVIVIA.EAI.Entity.Header fenviviaHeader = new FENVIVIA.EAI.Entity.Header();
                 prepareFENVIVIABankEndHeader(ref fenviviaHeader, header);
                 bSuccess = tpinClient.GenerateEncryptedTPIN(ref fenviviaHeader, cif, genTPINRequestDTO.EncryptedPIN, cif);
@@ -226,11 +227,12 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 #endregion
                 
                 Logger.logDebug(strClassCode, strMethodName, "**********Existing Message**********", Logger.LOGLEVEL.SOLUTION_DEBUG);
-                return bSuccess;
+                return bSuccess && header.error.ErrorCode.Equals(ProcessedOKError);
             }
 
             catch (Exception ex)
             {
+                if (tpinClient != null) tpinClient.Abort();
                 Logger.logDebug(strClassCode, strMethodName, "Exception: " + ex.Message.ToString(), Logger.LOGLEVEL.SOLUTION_ERROR);
                 if (ex.InnerException != null)
                     Logger.logDebug(strClassCode, strMethodName, "Exception: " + ex.InnerException.Message.ToString(), Logger.LOGLEVEL.SOLUTION_ERROR);
@@ -336,6 +338,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
             string strTranID = "";
             #endregion
+            NCRTPINManagement.TPINManagementServiceClient tpinClient = null;
             try
             {
                 strTranID = generateMessageID();
@@ -349,7 +352,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 Logger.logDebug(strClassCode, strMethodName, "Customer ID: " + changeTPINRequestDTO.CustomerID, Logger.LOGLEVEL.SOLUTION_INFORMATIONAL);
 
                 #region Invoke TPIN Management Service
-                NCRTPINManagement.TPINManagementServiceClient tpinClient = new NCRTPINManagement.TPINManagementServiceClient(ConfigurationManager.AppSettings["TPINMANAGEMENTSERVICE_BINDING"].ToString());
+                tpinClient = new NCRTPINManagement.TPINManagementServiceClient(ConfigurationManager.AppSettings["TPINMANAGEMENTSERVICE_BINDING"].ToString());
                 FENVIVIA.EAI.Entity.Header fenviviaHeader = new FENVIVIA.EAI.Entity.Header();
                 fenviviaHeader.ChannelID = header.ChannelID;
                 fenviviaHeader.ReferenceID = strTranID;
@@ -367,6 +370,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
             catch (Exception ex)
             {
+                if (tpinClient != null) tpinClient.Abort();
                 Logger.logDebug(strClassCode, strMethodName, "Exception: " + ex.Message.ToString(), Logger.LOGLEVEL.SOLUTION_ERROR);
                 if (ex.InnerException != null)
                     Logger.logDebug(strClassCode, strMethodName, "Exception: " + ex.InnerException.Message.ToString(), Logger.LOGLEVEL.SOLUTION_ERROR);
@@ -404,6 +408,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
             #endregion
 
+            NCRTPINManagement.TPINManagementServiceClient tpinClient = null;
             try
             {
                 strTranID = generateMessageID();
@@ -433,7 +438,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 #endregion
 
                 #region Invoke CheckTPINStatus Service
-                NCRTPINManagement.TPINManagementServiceClient tpinClient = new NCRTPINManagement.TPINManagementServiceClient(ConfigurationManager.AppSettings["TPINMANAGEMENTSERVICE_BINDING"].ToString());
+                tpinClient = new NCRTPINManagement.TPINManagementServiceClient(ConfigurationManager.AppSettings["TPINMANAGEMENTSERVICE_BINDING"].ToString());
                 FENVIVIA.EAI.Entity.Header fenviviaHeader = new FENVIVIA.EAI.Entity.Header();
                 prepareFENVIVIABankEndHeader(ref fenviviaHeader, header);
 
@@ -457,6 +462,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
             catch (Exception ex)
             {
+                if (tpinClient != null) tpinClient.Abort();
                 Logger.logDebug(strClassCode, strMethodName, "Exception: " + ex.Message.ToString(), Logger.LOGLEVEL.SOLUTION_ERROR);
                 if (ex.InnerException != null)
                     Logger.logDebug(strClassCode, strMethodName, "Exception: " + ex.InnerException.Message.ToString(), Logger.LOGLEVEL.SOLUTION_ERROR);
@@ -492,6 +498,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
             #endregion
 
+            FENVIVIABeneficiaryManagementService.BeneficiaryManagementServiceClient benfClient = null;
             try
             {
                 strTranID = generateMessageID();
@@ -504,7 +511,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                
 
                 #region Invoke GetAccountBeneficiaries Service
-                FENVIVIABeneficiaryManagementService.BeneficiaryManagementServiceClient benfClient = new FENVIVIABeneficiaryManagementService.BeneficiaryManagementServiceClient(ConfigurationManager.AppSettings["BENFMANAGEMENTSERVICE_BINDING"].ToString());
+                benfClient = new FENVIVIABeneficiaryManagementService.BeneficiaryManagementServiceClient(ConfigurationManager.AppSettings["BENFMANAGEMENTSERVICE_BINDING"].ToString());
                 FENVIVIA.EAI.Entity.Header fenviviaHeader = new FENVIVIA.EAI.Entity.Header();
                 prepareFENVIVIABankEndHeader(ref fenviviaHeader, header);
 
@@ -530,6 +537,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
             catch (Exception ex)
             {
+                if (benfClient != null) benfClient.Abort();
                 Logger.logDebug(strClassCode, strMethodName, "Exception: " + ex.Message.ToString(), Logger.LOGLEVEL.SOLUTION_ERROR);
                 if (ex.InnerException != null)
                     Logger.logDebug(strClassCode, strMethodName, "Exception: " + ex.InnerException.Message.ToString(), Logger.LOGLEVEL.SOLUTION_ERROR);
@@ -563,6 +571,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
             #endregion
 
+            FENVIVIA.EAI.WELBELOR.ChannelProxy.FENVIVIALimitManagementService.LimitManagementServiceClient client = null;
             try
             {
                 strTranID = generateMessageID();
@@ -576,7 +585,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
 
                 #region Invoke GetCalculatedCustomerLimit Service
-                FENVIVIA.EAI.WELBELOR.ChannelProxy.FENVIVIALimitManagementService.LimitManagementServiceClient client = new FENVIVIALimitManagementService.LimitManagementServiceClient();
+                client = new FENVIVIALimitManagementService.LimitManagementServiceClient();
                 FENVIVIA.EAI.Entity.Header fenviviaHeader = new FENVIVIA.EAI.Entity.Header();
                 prepareFENVIVIABankEndHeader(ref fenviviaHeader, header);
 
@@ -609,6 +618,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
             catch (Exception ex)
             {
+                if (client != null) client.Abort();
                 Logger.logDebug(strClassCode, strMethodName, "Exception: " + ex.Message.ToString(), Logger.LOGLEVEL.SOLUTION_ERROR);
                 if (ex.InnerException != null)
                     Logger.logDebug(strClassCode, strMethodName, "Exception: " + ex.InnerException.Message.ToString(), Logger.LOGLEVEL.SOLUTION_ERROR);

@@ -231,11 +231,12 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
             #endregion
 
+            FENVIVIA.EAI.WELBELOR.ChannelProxy.AUBSMSService.DataServiceSoapClient _aubsmsserviceClient = null;
             try
             {
 
 
-                FENVIVIA.EAI.WELBELOR.ChannelProxy.AUBSMSService.DataServiceSoapClient _aubsmsserviceClient = new FENVIVIA.EAI.WELBELOR.ChannelProxy.AUBSMSService.DataServiceSoapClient(System.Configuration.ConfigurationManager.AppSettings["AUBSMSSERVICE_BINDING"].ToString());
+                _aubsmsserviceClient = new FENVIVIA.EAI.WELBELOR.ChannelProxy.AUBSMSService.DataServiceSoapClient(System.Configuration.ConfigurationManager.AppSettings["AUBSMSSERVICE_BINDING"].ToString());
 
                 FENVIVIA.Core.Logger.logDebug(sClass, sMethod, "Calling Service [DataServiceSoap] [ProcessRequestString]");                                
                 
@@ -288,7 +289,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             }
             finally
             {
-               
+                if (_aubsmsserviceClient != null) _aubsmsserviceClient.Abort();
             }
         }
 
@@ -305,11 +306,12 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
             #endregion
 
+            FENVIVIA.EAI.WELBELOR.ChannelProxy.AUBSMSService.DataServiceSoapClient _aubsmsserviceClient = null;
             try
             {
 
 
-                FENVIVIA.EAI.WELBELOR.ChannelProxy.AUBSMSService.DataServiceSoapClient _aubsmsserviceClient = new FENVIVIA.EAI.WELBELOR.ChannelProxy.AUBSMSService.DataServiceSoapClient(System.Configuration.ConfigurationManager.AppSettings["AUBSMSSERVICE_BINDING"].ToString());
+                _aubsmsserviceClient = new FENVIVIA.EAI.WELBELOR.ChannelProxy.AUBSMSService.DataServiceSoapClient(System.Configuration.ConfigurationManager.AppSettings["AUBSMSSERVICE_BINDING"].ToString());
 
                 FENVIVIA.Core.Logger.logDebug(sClass, sMethod, "Calling Service [DataServiceSoap] [ProcessRequestString]");
 
@@ -349,7 +351,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
                 #endregion
 
-                return true;
+                return _header.error.ErrorCode == ProcessedOKError;
 
             }
             catch (Exception ex)
@@ -362,7 +364,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             }
             finally
             {
-
+                if (_aubsmsserviceClient != null) _aubsmsserviceClient.Abort();
             }
         }
 

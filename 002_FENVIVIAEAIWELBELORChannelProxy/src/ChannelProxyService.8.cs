@@ -16,13 +16,14 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             string className = this.GetType().FullName.ToString();
             string methodName = "updateOTPStatusHelper";
             Core.Logger.logDebug(className, methodName, "**********Entered Method**********");
+            NCROTPManagementService.PasswordManagerServiceClient pmC = null;
             try
             {
                 Core.Logger.logDebug(className, methodName, "Initializing OTP Service client");
                 // The binding name comes from OTPMANAGEMENTSERVICE_BINDING, and ToString() throws
                 // if that setting is absent. That exception is caught below, so the OTP status is
                 // simply left unchanged.
-                NCROTPManagementService.PasswordManagerServiceClient pmC = new NCROTPManagementService.PasswordManagerServiceClient(ConfigurationManager.AppSettings["OTPMANAGEMENTSERVICE_BINDING"].ToString());
+                pmC = new NCROTPManagementService.PasswordManagerServiceClient(ConfigurationManager.AppSettings["OTPMANAGEMENTSERVICE_BINDING"].ToString());
                 FENVIVIA.EAI.Entity.Header _FENVIVIAHeader = new FENVIVIA.EAI.Entity.Header();
                 prepareFENVIVIABankEndHeader(ref _FENVIVIAHeader, header);
                 NCROTPManagementService.UpdateOTPStatusRequestDTO _updateOTPStatusRequestDTO = new NCROTPManagementService.UpdateOTPStatusRequestDTO();
@@ -36,12 +37,13 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 pmC.UpdateOTPStatus(ref _FENVIVIAHeader, _updateOTPStatusRequestDTO);
                 Core.Logger.logDebug(className, methodName, "Service called, closing connection");
                 // Close() only runs when the call succeeds. If UpdateOTPStatus throws, control
-                // jumps to the catch and the client is left unclosed.
+                // jumps to the catch, which aborts the client.
                 pmC.Close();
                 Core.Logger.logDebug(className, methodName, "Connection Closed");
             }
             catch (Exception ex)
             {
+                if (pmC != null) pmC.Abort();
                 // Every failure is logged and swallowed. The caller gets no signal that the OTP
                 // status update failed, so callers must not rely on it having been applied.
                 Core.Logger.logDebug(className, methodName, "Exception: " + ex.Message.ToString(), Core.Logger.LOGLEVEL.ERROR);

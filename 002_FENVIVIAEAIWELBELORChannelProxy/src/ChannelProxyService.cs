@@ -117,6 +117,11 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                                 {
                                     Logger.logDebug(component, operation, "Got Requested Card Balances.");
                                 }
+                                else
+                                {
+                                    Logger.logDebug(component, operation, "Failed to get balance.");
+                                    setExceptionError(ref header);
+                                }
                             }
                             else
                             {
@@ -306,11 +311,12 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
             Logger.logDebug(_component, _operation, "**********Entered Method**********");
 
+            AUBSMSService.DataServiceSoapClient _client = null;
             try
             {
                 Logger.logDebug(_component, _operation, "####################################################### 0 ");
 
-                AUBSMSService.DataServiceSoapClient _client = new AUBSMSService.DataServiceSoapClient(ConfigurationManager.AppSettings["AUBSMSSERVICE_BINDING"].ToString());
+                _client = new AUBSMSService.DataServiceSoapClient(ConfigurationManager.AppSettings["AUBSMSSERVICE_BINDING"].ToString());
 				
                 Logger.logDebug(_component, _operation, "Calling Service [DataServiceSoap] [ProcessRequestString]");
                 strMessage = prepareCCInquiryRequest(ref _header, request);
@@ -391,7 +397,8 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 return false;
             }
             finally
-            {   
+            {
+                if (_client != null) _client.Abort();
             }
         }
 

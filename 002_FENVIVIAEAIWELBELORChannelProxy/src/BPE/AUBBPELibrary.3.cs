@@ -155,9 +155,10 @@ namespace FENVIVIA.EAI.WELBELOR.BPE
             string procName = this.GetType().FullName.ToString();
             string callingMethod = "verifyTPINHelper";
             bool bVerified = false;
+            TPINManagementServiceClient tpinClient = null;
             try
             {
-                TPINManagementServiceClient tpinClient = new TPINManagementServiceClient(ConfigurationManager.AppSettings["TPINMANAGEMENTSERVICE_BINDING"].ToString());
+                tpinClient = new TPINManagementServiceClient(ConfigurationManager.AppSettings["TPINMANAGEMENTSERVICE_BINDING"].ToString());
                 FENVIVIA.EAI.Entity.Header fenviviaHeader = new FENVIVIA.EAI.Entity.Header();
                 prepareFENVIVIABankEndHeader(ref fenviviaHeader, header);
                 bVerified = tpinClient.VerifyEncryptedTPIN(ref fenviviaHeader, cif, encryptedTPIN);
@@ -167,6 +168,7 @@ namespace FENVIVIA.EAI.WELBELOR.BPE
             }
             catch (Exception ex)
             {
+                if (tpinClient != null) tpinClient.Abort();
                 Logger.logDebug(procName, callingMethod, "Exception: " + ex.Message.ToString(), Logger.LOGLEVEL.ERROR);
                 if (ex.InnerException != null)
                     Logger.logDebug(procName, callingMethod, "Exception: " + ex.InnerException.Message.ToString(), Logger.LOGLEVEL.ERROR);
@@ -232,11 +234,12 @@ namespace FENVIVIA.EAI.WELBELOR.BPE
             string procName = this.GetType().FullName.ToString();
             string callingMethod = update ? "updateCustomerLimitHelper" : "verifyCustomerLimitHelper";
             bool bSuccess = false;
+            LimitManagementServiceClient limitClient = null;
             try
             {
                 limitServiceKeyIdentifier serviceKey = getLimitServiceKey(serviceCode);
                 Logger.logDebug(procName, callingMethod, "CIF [" + cif + "] Segment [" + marketSegment + "] Key [" + serviceKey + "] Amount [" + amount + "]");
-                LimitManagementServiceClient limitClient = new LimitManagementServiceClient();
+                limitClient = new LimitManagementServiceClient();
                 FENVIVIA.EAI.Entity.Header fenviviaHeader = new FENVIVIA.EAI.Entity.Header();
                 prepareFENVIVIABankEndHeader(ref fenviviaHeader, header);
                 if (update)
@@ -257,6 +260,7 @@ namespace FENVIVIA.EAI.WELBELOR.BPE
             }
             catch (Exception ex)
             {
+                if (limitClient != null) limitClient.Abort();
                 Logger.logDebug(procName, callingMethod, "Exception: " + ex.Message.ToString(), Logger.LOGLEVEL.ERROR);
                 if (ex.InnerException != null)
                     Logger.logDebug(procName, callingMethod, "Exception: " + ex.InnerException.Message.ToString(), Logger.LOGLEVEL.ERROR);
