@@ -31,7 +31,7 @@ namespace FENVIVIA.EAI.FENVIVIAQueue
         /// </summary>
         public string SendMessage(string message)
         {
-            string procName = this.GetType().FullName.ToString();
+            string procName = this.GetType().FullName;
             string callingMethod = "SendMessage";
 
             Logger.logDebug(procName, callingMethod, "Posting to [" + _address + "]");

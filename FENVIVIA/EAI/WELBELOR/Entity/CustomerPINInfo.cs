@@ -357,9 +357,7 @@ namespace FENVIVIA.EAI.WELBELOR.Entity
                 Logger.logDebug(this.ModuleName, strMethodName,
                     "**********Entered Method**********", Logger.LOGLEVEL.TRACE);
 
-                string Insert = prepareInsertStatement();
-
-                string Query = Insert;
+                string Query = prepareInsertStatement();
 
                 Logger.logDebug(this.ModuleName, strMethodName,
                     "Executing Query : " + Query, Logger.LOGLEVEL.TRACE);
@@ -499,16 +497,14 @@ namespace FENVIVIA.EAI.WELBELOR.Entity
             InsertClause += ")";
             ValueClause += ")";
 
-            string Insert = InsertClause + ValueClause;
-
-            return Insert;
+            return InsertClause + ValueClause;
         }
 
         private string prepareUpdateStatement()
         {
             string UpdateClause = @" UPDATE CUSTOMER_PIN_INFO SET";
 
-            string InsertClause = UpdateClause;
+            string UpdateStatement = UpdateClause;
             statementValues.Clear();
 
             if ((UPDATED_BY == null) || (UPDATED_BY == ""))
@@ -517,80 +513,80 @@ namespace FENVIVIA.EAI.WELBELOR.Entity
             }
 
             UpdateClause = " UPDATED_BY =";
-            InsertClause = InsertClause + UpdateClause + " '" + EscapeSqlValue(UPDATED_BY) + "'";
+            UpdateStatement = UpdateStatement + UpdateClause + " '" + EscapeSqlValue(UPDATED_BY) + "'";
 
             UpdateClause = ", UPDATED_ON =";
-            InsertClause = InsertClause + UpdateClause + " getdate()";
+            UpdateStatement = UpdateStatement + UpdateClause + " getdate()";
 
 
             if ((CUST_TYPE_CODE != null) && (CUST_TYPE_CODE != ""))
             {
                 UpdateClause = ", CUST_TYPE_CODE=";
-                InsertClause = InsertClause + UpdateClause + " '" + EscapeSqlValue(CUST_TYPE_CODE) + "'";
+                UpdateStatement = UpdateStatement + UpdateClause + " '" + EscapeSqlValue(CUST_TYPE_CODE) + "'";
             }
 
             if ((PIN_TYPE_CODE != null) && (PIN_TYPE_CODE != ""))
             {
                 UpdateClause = ", PIN_TYPE_CODE=";
-                InsertClause = InsertClause + UpdateClause + " '" + EscapeSqlValue(PIN_TYPE_CODE) + "'";
+                UpdateStatement = UpdateStatement + UpdateClause + " '" + EscapeSqlValue(PIN_TYPE_CODE) + "'";
             }
 
             if ((CUSTOMER_STATUS_CODE != null) && (CUSTOMER_STATUS_CODE != ""))
             {
                 UpdateClause = ", CUSTOMER_STATUS_CODE=";
-                InsertClause = InsertClause + UpdateClause + " '" + EscapeSqlValue(CUSTOMER_STATUS_CODE) + "'";
+                UpdateStatement = UpdateStatement + UpdateClause + " '" + EscapeSqlValue(CUSTOMER_STATUS_CODE) + "'";
             }
 
             if ((UTILIZED_IVR_RETRIES != null) && (UTILIZED_IVR_RETRIES != ""))
             {
                 UpdateClause = ", UTILIZED_IVR_RETRIES=";
-                InsertClause = InsertClause + UpdateClause + " " + statementValue(UTILIZED_IVR_RETRIES, false);
+                UpdateStatement = UpdateStatement + UpdateClause + " " + statementValue(UTILIZED_IVR_RETRIES, false);
             }
 
             if ((LAST_PIN_CHANGE_DATE != null) && (LAST_PIN_CHANGE_DATE != ""))
             {
                 UpdateClause = ", LAST_PIN_CHANGE_DATE=";
-                InsertClause = InsertClause + UpdateClause + " " + statementValue(LAST_PIN_CHANGE_DATE, true);
+                UpdateStatement = UpdateStatement + UpdateClause + " " + statementValue(LAST_PIN_CHANGE_DATE, true);
             }
 
             if ((LAST_PIN_ENTRY_DATE != null) && (LAST_PIN_ENTRY_DATE != ""))
             {
                 UpdateClause = ", LAST_PIN_ENTRY_DATE=";
-                InsertClause = InsertClause + UpdateClause + " " + statementValue(LAST_PIN_ENTRY_DATE, true);
+                UpdateStatement = UpdateStatement + UpdateClause + " " + statementValue(LAST_PIN_ENTRY_DATE, true);
             }
 
             if ((LAST_SUCCESFUL_AUTH_DATE != null) && (LAST_SUCCESFUL_AUTH_DATE != ""))
             {
                 UpdateClause = ", LAST_SUCCESFUL_AUTH_DATE=";
-                InsertClause = InsertClause + UpdateClause + " " + statementValue(LAST_SUCCESFUL_AUTH_DATE, true);
+                UpdateStatement = UpdateStatement + UpdateClause + " " + statementValue(LAST_SUCCESFUL_AUTH_DATE, true);
             }
 
             if ((LAST_PIN_GENERATION_DATE != null) && (LAST_PIN_GENERATION_DATE != ""))
             {
                 UpdateClause = ", LAST_PIN_GENERATION_DATE=";
-                InsertClause = InsertClause + UpdateClause + " " + statementValue(LAST_PIN_GENERATION_DATE, true);
+                UpdateStatement = UpdateStatement + UpdateClause + " " + statementValue(LAST_PIN_GENERATION_DATE, true);
             }
 
             if ((LAST_STATUS_UPDATE_DATE != null) && (LAST_STATUS_UPDATE_DATE != ""))
             {
                 UpdateClause = ", LAST_STATUS_UPDATE_DATE=";
-                InsertClause = InsertClause + UpdateClause + " " + statementValue(LAST_STATUS_UPDATE_DATE, true);
+                UpdateStatement = UpdateStatement + UpdateClause + " " + statementValue(LAST_STATUS_UPDATE_DATE, true);
             }
 
             if ((AUTHORIZED_BY != null) && (AUTHORIZED_BY != ""))
             {
                 UpdateClause = ", AUTHORIZED_BY=";
-                InsertClause = InsertClause + UpdateClause + " '" + EscapeSqlValue(AUTHORIZED_BY) + "'";
+                UpdateStatement = UpdateStatement + UpdateClause + " '" + EscapeSqlValue(AUTHORIZED_BY) + "'";
             }
 
-            return InsertClause;
+            return UpdateStatement;
         }
 
         private string prepareDeleteStatement()
         {
             string UpdateClause = @" UPDATE CUSTOMER_PIN_INFO SET IS_DELETED = 1";
 
-            string InsertClause = UpdateClause;
+            string DeleteStatement = UpdateClause;
 
             if ((this.DELETED_BY == null) || (this.DELETED_BY == ""))
             {
@@ -598,12 +594,12 @@ namespace FENVIVIA.EAI.WELBELOR.Entity
             }
 
             UpdateClause = " ,DELETED_BY =";
-            InsertClause = InsertClause + UpdateClause + " '" + EscapeSqlValue(this.DELETED_BY) + "'";
+            DeleteStatement = DeleteStatement + UpdateClause + " '" + EscapeSqlValue(this.DELETED_BY) + "'";
 
             UpdateClause = ", DELETED_ON =";
-            InsertClause = InsertClause + UpdateClause + " getdate()";
+            DeleteStatement = DeleteStatement + UpdateClause + " getdate()";
 
-            return InsertClause;
+            return DeleteStatement;
         }
 
         private string prepareUpdateWhereClause()

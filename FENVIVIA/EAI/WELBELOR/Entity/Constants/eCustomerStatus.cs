@@ -7,7 +7,7 @@ namespace FENVIVIA.EAI.WELBELOR.Entity.Constants
     /// </summary>
     public enum eCustomerStatus
     {
-        CUST_STATUS_NOT_REGISTERED = 4,
+        CUST_STATUS_NOT_REGISTERED = (int)CUST_STATUS.NOT_REGISTERED,
         CUST_STATUS_ACTIVE = 6,
         CUST_STATUS_INACTIVE = 7,
         CUST_STATUS_IVR_BANKED_ONLY = 8,

@@ -52,8 +52,8 @@ namespace FENVIVIA.EAI.WELBELOR.Entity.CustomerProduct.Cards
         public string card_currency { get; set; }
 
         private string ModuleName = "CreditCardSAF";
-        private bool        bNCRODSConnEncrypted                = Convert.ToBoolean(ConfigurationManager.AppSettings["AUBOIS_Encrypted"]);
-        private String      ODSConnString                       = ConfigurationManager.ConnectionStrings["AUBOIS"].ConnectionString;
+        private bool        bAUBOISConnEncrypted                = Convert.ToBoolean(ConfigurationManager.AppSettings["AUBOIS_Encrypted"]);
+        private String      AUBOISConnString                    = ConfigurationManager.ConnectionStrings["AUBOIS"].ConnectionString;
         private FENVIVIA.Core.Logger Logger = new FENVIVIA.Core.Logger();
 
         public List<CreditCardSAF> GetCCSAFRecords(List<CCSAFStatus> _ccSAFStatus = null)
@@ -165,7 +165,7 @@ namespace FENVIVIA.EAI.WELBELOR.Entity.CustomerProduct.Cards
                 String sqlQuery = prepareUpdateStatement() + prepareUpdatePrimaryWhereClause();
 
                 Logger.logDebug(this.ModuleName, METHOD_NAME, "Executing Query : " + sqlQuery, Logger.LOGLEVEL.DEBUGINF);
-                OledbSqlHelper LogHelper = new OledbSqlHelper(ODSConnString, bNCRODSConnEncrypted, false, false);
+                OledbSqlHelper LogHelper = new OledbSqlHelper(AUBOISConnString, bAUBOISConnEncrypted, false, false);
                 Logger.logDebug(this.ModuleName, METHOD_NAME, "Updating CC SAF Log", Logger.LOGLEVEL.DEBUGINF);
                 ret = LogHelper.ExecuteNonQuery(sqlQuery);
                 Logger.logDebug(this.ModuleName, METHOD_NAME, "Update Result: " + ret.ToString(), Logger.LOGLEVEL.DEBUGINF);
@@ -196,7 +196,7 @@ namespace FENVIVIA.EAI.WELBELOR.Entity.CustomerProduct.Cards
                     updateSQL = prepareUpdateStatement() + prepareUpdatePrimaryWhereClause();
 
                 Logger.logDebug(this.ModuleName, METHOD_NAME, "Executing Query : " + updateSQL, Logger.LOGLEVEL.DEBUGINF);
-                OledbSqlHelper LogHelper = new OledbSqlHelper(ODSConnString, bNCRODSConnEncrypted, false, false);
+                OledbSqlHelper LogHelper = new OledbSqlHelper(AUBOISConnString, bAUBOISConnEncrypted, false, false);
                 Logger.logDebug(this.ModuleName, METHOD_NAME, "Updating CC SAF Log", Logger.LOGLEVEL.DEBUGINF);
                 ret = LogHelper.ExecuteNonQuery(updateSQL);
                 Logger.logDebug(this.ModuleName, METHOD_NAME, "Update Result: " + ret.ToString(), Logger.LOGLEVEL.DEBUGINF);
@@ -220,8 +220,7 @@ namespace FENVIVIA.EAI.WELBELOR.Entity.CustomerProduct.Cards
             ccSAF.recordid = _recordID;
             ccSAF.is_processed = CCSAFStatus.Y.ToString();
             ccSAF.last_retry_time = "SYSDATE";
-            bool ret = ccSAF.Update();
-            return ret;
+            return ccSAF.Update();
         }
         public bool markAsProcessed()
         {
@@ -229,13 +228,12 @@ namespace FENVIVIA.EAI.WELBELOR.Entity.CustomerProduct.Cards
             ccSAF.recordid = recordid;
             ccSAF.is_processed = CCSAFStatus.Y.ToString();
             ccSAF.last_retry_time = "SYSDATE";
-            bool ret = ccSAF.Update();
-            return ret;
+            return ccSAF.Update();
         }
         public bool updateStatus(int _recordID, CCSAFStatus _status, int _retrycount = -1)
         {
 
-            if (_retrycount < 0 && _status != default(CCSAFStatus))
+            if (_retrycount < 0 && _status != CCSAFStatus.P)
             {
                 CreditCardSAF currentCCSAF = GetCCSAFRecord(_recordID);
                 _retrycount = currentCCSAF.retry_count;
@@ -245,15 +243,14 @@ namespace FENVIVIA.EAI.WELBELOR.Entity.CustomerProduct.Cards
 
             ccSAF.recordid = _recordID;
             ccSAF.is_processed = _status.ToString();
-            if (_status == default(CCSAFStatus))
+            if (_status == CCSAFStatus.P)
             { }
             else
             {
                 ccSAF.last_retry_time = "SYSDATE";
                 ccSAF.retry_count = _retrycount + 1;
             }
-            bool ret = ccSAF.Update();
-            return ret;
+            return ccSAF.Update();
         }
         public bool updateStatus(CCSAFStatus _status)
         {
@@ -268,19 +265,16 @@ namespace FENVIVIA.EAI.WELBELOR.Entity.CustomerProduct.Cards
                 ccSAF.last_retry_time = "SYSDATE";
                 ccSAF.retry_count = retry_count + 1;
             }
-            bool ret = ccSAF.Update();
-            return ret;
+            return ccSAF.Update();
         }
         public bool updateBatchStatus(List<CreditCardSAF> _listRecordID, CCSAFStatus _status)
         {
             if (_listRecordID != null)
             {
                 string sRecordIDs = String.Join(",", _listRecordID.Select(a => a.recordid.ToString()));
-                string sqlBase = "UPDATE ni_credit_crd_payment";
-                string sqlUpdate = sqlBase + " SET is_processed = '" + _status.ToString() + "' " +
+                string sqlUpdate = "UPDATE ni_credit_crd_payment SET is_processed = '" + _status.ToString() + "' " +
                                         "WHERE recordid in (" + sRecordIDs + ")";
-                bool bRet = Update(sqlUpdate);
-                return bRet;
+                return Update(sqlUpdate);
             }
             return false;
         }
@@ -293,9 +287,9 @@ namespace FENVIVIA.EAI.WELBELOR.Entity.CustomerProduct.Cards
             {
                 Logger.logDebug(this.ModuleName, METHOD_NAME, "**********Entered Method**********", Logger.LOGLEVEL.DEBUGINF);
 
-                FENVIVIA.Core.DataBase.OledbSqlHelper tDoOledbSelect = new FENVIVIA.Core.DataBase.OledbSqlHelper(ODSConnString, bNCRODSConnEncrypted, false, false);
+                FENVIVIA.Core.DataBase.OledbSqlHelper dbHelper = new FENVIVIA.Core.DataBase.OledbSqlHelper(AUBOISConnString, bAUBOISConnEncrypted, false, false);
                 Logger.logDebug(this.ModuleName, METHOD_NAME, "Executing Query : " + sqlQuery, Logger.LOGLEVEL.DEBUGINF);
-                oleDbSelectDataReader = tDoOledbSelect.ExecuteReader(sqlQuery);
+                oleDbSelectDataReader = dbHelper.ExecuteReader(sqlQuery);
                 Logger.logDebug(this.ModuleName, METHOD_NAME, "Query executed. Retrieving Values", Logger.LOGLEVEL.DEBUGINF);
                 Logger.logDebug(this.ModuleName, METHOD_NAME, "Getting NI Decimal Formatting.", Logger.LOGLEVEL.DEBUGINF);
                 string sFormat = ConfigurationManager.AppSettings["NIFormat"];

@@ -395,9 +395,7 @@ namespace FENVIVIA.EAI.WELBELOR.Entity.MW.CardSAF
             cardSAF.recordid = _recordID;
             cardSAF.is_processed = eCCSAFStatus.Y.ToString();
             cardSAF.last_retry_time = "SYSDATE";
-            bool bResult = cardSAF.Update();
-
-            return bResult;
+            return cardSAF.Update();
         }
 
         public bool markAsProcessed()
@@ -406,9 +404,7 @@ namespace FENVIVIA.EAI.WELBELOR.Entity.MW.CardSAF
             cardSAF.recordid = this.recordid;
             cardSAF.is_processed = eCCSAFStatus.Y.ToString();
             cardSAF.last_retry_time = "SYSDATE";
-            bool bResult = cardSAF.Update();
-
-            return bResult;
+            return cardSAF.Update();
         }
 
         public bool updateStatus(int _recordID, eCCSAFStatus _status, int _retrycount = -1)
@@ -432,9 +428,7 @@ namespace FENVIVIA.EAI.WELBELOR.Entity.MW.CardSAF
                 cardSAF.retry_count = _retrycount + 1;
             }
 
-            bool bResult = cardSAF.Update();
-
-            return bResult;
+            return cardSAF.Update();
         }
 
         public bool updateStatus(eCCSAFStatus _status)
@@ -452,9 +446,7 @@ namespace FENVIVIA.EAI.WELBELOR.Entity.MW.CardSAF
                 cardSAF.retry_count = this.retry_count + 1;
             }
 
-            bool bResult = cardSAF.Update();
-
-            return bResult;
+            return cardSAF.Update();
         }
 
         public bool updateBatchStatus(List<cardSAF> _listRecordID, eCCSAFStatus _status)
@@ -463,14 +455,11 @@ namespace FENVIVIA.EAI.WELBELOR.Entity.MW.CardSAF
             {
                 string strRecordID = string.Join(",", _listRecordID.Select(a => a.recordid.ToString()));
 
-                string sqlQuery = "UPDATE SAF_BILL_PAYMENT";
-                string valuesSQL = sqlQuery + " SET is_processed = '" + _status.ToString() + "' WHERE recordid in (" + strRecordID + ")";
+                string updateSQL = "UPDATE SAF_BILL_PAYMENT SET is_processed = '" + _status.ToString() + "' WHERE recordid in (" + strRecordID + ")";
 
-                Logger.logDebug(ModuleName, "updateBatchStatus", "#######################################################" + valuesSQL);
+                Logger.logDebug(ModuleName, "updateBatchStatus", "#######################################################" + updateSQL);
                 
-                bool bResult = Update(valuesSQL);
-
-                return bResult;
+                return Update(updateSQL);
             }
 
             return false;
@@ -619,41 +608,41 @@ namespace FENVIVIA.EAI.WELBELOR.Entity.MW.CardSAF
 
         private string prepareUpdateStatement()
         {
-            string sqlQuery = "UPDATE SAF_BILL_PAYMENT";
-            string valuesSQL = sqlQuery + " SET";
+            string updateSQL = "UPDATE SAF_BILL_PAYMENT SET";
+            string updateClause;
 
             if (is_processed != null || is_processed != "")
             {
-                sqlQuery = " is_processed =";
-                valuesSQL = valuesSQL + sqlQuery + " '" + (is_processed ?? "").Replace("'", "''") + "'";
+                updateClause = " is_processed =";
+                updateSQL = updateSQL + updateClause + " '" + (is_processed ?? "").Replace("'", "''") + "'";
             }
             if (last_retry_time != null && last_retry_time != "")
             {
-                sqlQuery = ", last_retry_time = ";
+                updateClause = ", last_retry_time = ";
                 if (string.Equals(last_retry_time.Trim(), "SYSDATE", StringComparison.OrdinalIgnoreCase))
-                    valuesSQL = valuesSQL + sqlQuery + " getdate()";
+                    updateSQL = updateSQL + updateClause + " getdate()";
                 else
-                    valuesSQL = valuesSQL + sqlQuery + " '" + last_retry_time.Replace("'", "''") + "'";
+                    updateSQL = updateSQL + updateClause + " '" + last_retry_time.Replace("'", "''") + "'";
             }
             if (retry_count > 0)
             {
-                sqlQuery = ", retry_count = ";
-                valuesSQL = valuesSQL + sqlQuery + " " + retry_count.ToString();
+                updateClause = ", retry_count = ";
+                updateSQL = updateSQL + updateClause + " " + retry_count.ToString();
             }
             if (original_icm_date != null && original_icm_date != "")
             {
-                sqlQuery = ", original_icm_date =";
-                valuesSQL = valuesSQL + sqlQuery + " '" + original_icm_date.Replace("'", " ") + "'";
+                updateClause = ", original_icm_date =";
+                updateSQL = updateSQL + updateClause + " '" + original_icm_date.Replace("'", " ") + "'";
             }
             if (original_icm_stan != null && original_icm_stan != "")
             {
-                sqlQuery = ", original_icm_stan =";
-                valuesSQL = valuesSQL + sqlQuery + " '" + original_icm_stan.Replace("'", " ") + "'";
+                updateClause = ", original_icm_stan =";
+                updateSQL = updateSQL + updateClause + " '" + original_icm_stan.Replace("'", " ") + "'";
             }
 
-            Logger.logDebug(ModuleName, "prepareUpdateStatement", "############### QUERY valuesSQL : " + valuesSQL);
+            Logger.logDebug(ModuleName, "prepareUpdateStatement", "############### QUERY updateSQL : " + updateSQL);
 
-            return valuesSQL;
+            return updateSQL;
         }
 
         private string prepareUpdatePrimaryWhereClause()
