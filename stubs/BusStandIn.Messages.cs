@@ -34,7 +34,7 @@ namespace ChannelProxy.StandIns
                 : new SMS.Return { Code = "SMS0001", Desc = "No destination address" };
             return write(new SMS.WELBELOR_MESSAGE
             {
-                responseMessage = new SMS.RESPONSE_MESSAGE { responseHeader = new SMS.WELBELORHeader { _Return = result } }
+                responseMessage = new SMS.RESPONSE_MESSAGE { responseHeader = new SMS.WELBELORHeader { Return = result } }
             });
         }
 

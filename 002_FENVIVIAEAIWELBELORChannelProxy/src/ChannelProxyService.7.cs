@@ -260,10 +260,10 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 if (responseBodyDTO != null)
                     if (responseBodyDTO.responseMessage != null)
                         if (responseBodyDTO.responseMessage.responseHeader != null)
-                            if (responseBodyDTO.responseMessage.responseHeader._Return != null)
+                            if (responseBodyDTO.responseMessage.responseHeader.Return != null)
                             {
-                                sProcessingCode = responseBodyDTO.responseMessage.responseHeader._Return.Code;
-                                sProcessingMessage = responseBodyDTO.responseMessage.responseHeader._Return.Desc;
+                                sProcessingCode = responseBodyDTO.responseMessage.responseHeader.Return.Code;
+                                sProcessingMessage = responseBodyDTO.responseMessage.responseHeader.Return.Desc;
                             }
                
 
@@ -335,10 +335,10 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 if (responseBodyDTO != null)
                     if (responseBodyDTO.responseMessage != null)
                         if (responseBodyDTO.responseMessage.responseHeader != null)
-                            if (responseBodyDTO.responseMessage.responseHeader._Return != null)
+                            if (responseBodyDTO.responseMessage.responseHeader.Return != null)
                             {
-                                sProcessingCode = responseBodyDTO.responseMessage.responseHeader._Return.Code;
-                                sProcessingMessage = responseBodyDTO.responseMessage.responseHeader._Return.Desc;
+                                sProcessingCode = responseBodyDTO.responseMessage.responseHeader.Return.Code;
+                                sProcessingMessage = responseBodyDTO.responseMessage.responseHeader.Return.Desc;
                             }
 
 

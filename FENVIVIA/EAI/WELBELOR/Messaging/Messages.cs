@@ -629,7 +629,7 @@ namespace FENVIVIA.EAI.WELBELOR.Messaging
 
             [System.Xml.Serialization.XmlElement(ElementName = "Return")]
             [System.Runtime.Serialization.DataMemberAttribute()]
-            public Return _Return { get; set; }
+            public Return Return { get; set; }
         }
 
         [System.Runtime.Serialization.DataContractAttribute()]
