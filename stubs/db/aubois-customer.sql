@@ -3,7 +3,7 @@
 -- of the customer, PIN, OTP and TPIN tests. Loaded after aubois.sql; loading it again resets its data.
 
 -- The customer's mobile number followed by the one-letter code of its operator (the first letter of MOBILE_OPERATOR),
--- as ChannelProxyService.7.cs getMobileNumberFromOIS reads it; only the number when the operator is not known; NULL
+-- as ChannelProxyService.SMSAndProfile.cs getMobileNumberFromOIS reads it; only the number when the operator is not known; NULL
 -- when the customer or the number is not known.
 CREATE OR REPLACE FUNCTION GET_MOBILE_NO(p_cif varchar) RETURNS varchar AS $$
     SELECT MOBILE_NO || COALESCE(LEFT(MOBILE_OPERATOR, 1), '') FROM CUSTOMERS WHERE CIF = p_cif

@@ -75,7 +75,7 @@ SELECT a.ACCOUNT_NUMBER, CURRENT_DATE - 181, a.BALANCE - COALESCE(SUM(t.AMOUNT),
 FROM ACCOUNTS a LEFT JOIN ACCOUNT_TRANSACTIONS t ON t.ACCOUNT_NUMBER = a.ACCOUNT_NUMBER
 GROUP BY a.ACCOUNT_NUMBER, a.BALANCE;
 
--- The CIF of an account (ChannelProxyService.7.cs getCIFFromAcctFromOIS); NULL when there is no such account.
+-- The CIF of an account (ChannelProxyService.SMSAndProfile.cs getCIFFromAcctFromOIS); NULL when there is no such account.
 CREATE OR REPLACE FUNCTION GET_CIF(p_account varchar) RETURNS varchar AS $$
     SELECT CIF FROM ACCOUNTS WHERE ACCOUNT_NUMBER = p_account
 $$ LANGUAGE sql;
@@ -108,7 +108,7 @@ INSERT INTO CARDS VALUES
     ('4000110000002001', 'C1002', 'DEBIT', 'VISA BUSINESS DEBIT', 'GULF TRADING CO', '1001002001', 'KWD', 0, 0, 0, NULL, DATE '2027-09-30', 'ACTIVE'),
     ('4000110000003001', 'C1003', 'DEBIT', 'VISA DEBIT', 'SARA NASSER', '1001003001', 'KWD', 0, 0, 0, NULL, DATE '2028-05-31', 'ACTIVE');
 
--- The balance query of Web.config WELBELOR_GET_ACCOUNT_BALANCE_QUERY (ChannelProxyService.7.cs getAccountBalanceFromOIS):
+-- The balance query of Web.config WELBELOR_GET_ACCOUNT_BALANCE_QUERY (ChannelProxyService.SMSAndProfile.cs getAccountBalanceFromOIS):
 -- message id|account|currency|code|description|balance|CIF; code 00000, or OIS0002 for an unknown account.
 CREATE OR REPLACE FUNCTION GET_ACCOUNT_BALANCE(p_message_id varchar, p_account varchar) RETURNS varchar AS $$
     SELECT COALESCE((SELECT p_message_id || '|' || ACCOUNT_NUMBER || '|' || CURRENCY || '|00000|OK|' || BALANCE || '|' || CIF
