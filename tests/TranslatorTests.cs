@@ -40,7 +40,7 @@ namespace ChannelProxy.Tests
             Assert.Equal("", _moManager.getFieldValue("IntCIFNumber"));
             Assert.Equal("1001", _moManager.getFieldValue("IntFromAccount"));
             Assert.Equal("", _moManager.getFieldValue("IntChannelID"));
-            Assert.Same(_moManager._internalMessageElements, ((MOManager)_dtoManager)._internalMessageElements);
+            Assert.Same(_moManager._internalMessageElements, _dtoManager._internalMessageElements);
         }
 
         [Fact]

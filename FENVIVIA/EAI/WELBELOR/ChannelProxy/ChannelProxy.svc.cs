@@ -580,7 +580,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 tranLog.CREDIT_CARD_NUMBER = nUtil.getMaskCardNumber(tranLog.CREDIT_CARD_NUMBER);
                 tranLog.DEBIT_CARD_NUMBER = nUtil.getMaskCardNumber(tranLog.DEBIT_CARD_NUMBER);
 
-                log.updateTranLog(ref tranLog, ((FENVIVIA.EAI.Translator.MO.MOManager)_dtoManager)._internalMessageElements);
+                log.updateTranLog(ref tranLog, _dtoManager._internalMessageElements);
                 log = null;
 
                 freeResources();

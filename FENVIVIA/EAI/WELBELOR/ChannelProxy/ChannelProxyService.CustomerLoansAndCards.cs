@@ -93,7 +93,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 // Runs on success and on failure alike, so every call gets its transaction log
                 // completed. It reads the internal elements before freeResources, so the two calls
                 // must stay in this order.
-                tranLogger.updateTranLog(ref tranLog, ((FENVIVIA.EAI.Translator.MO.MOManager)_dtoManager)._internalMessageElements);
+                tranLogger.updateTranLog(ref tranLog, _dtoManager._internalMessageElements);
                 tranLogger = null;
                 // Releases the per-call message state only after the transaction log has been
                 // updated from it.
@@ -155,7 +155,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             }
             finally
             {
-                tranLogger.updateTranLog(ref tranLog, ((FENVIVIA.EAI.Translator.MO.MOManager)_dtoManager)._internalMessageElements);
+                tranLogger.updateTranLog(ref tranLog, _dtoManager._internalMessageElements);
                 tranLogger = null;
                 freeResources();
                 Core.Logger.logDebug(CLASS_NAME, methodName, "**********Existing Message**********");
@@ -214,7 +214,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             }
             finally
             {
-                tranLogger.updateTranLog(ref tranLog, ((FENVIVIA.EAI.Translator.MO.MOManager)_dtoManager)._internalMessageElements);
+                tranLogger.updateTranLog(ref tranLog, _dtoManager._internalMessageElements);
                 tranLogger = null;
                 freeResources();
                 Core.Logger.logDebug(CLASS_NAME, methodName, "**********Existing Message**********");
@@ -275,7 +275,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             }
             finally
             {
-                tranLogger.updateTranLog(ref tranLog, ((FENVIVIA.EAI.Translator.MO.MOManager)_dtoManager)._internalMessageElements);
+                tranLogger.updateTranLog(ref tranLog, _dtoManager._internalMessageElements);
                 tranLogger = null;
                 freeResources();
                 Core.Logger.logDebug(CLASS_NAME, methodName, "**********Existing Message**********");
@@ -336,7 +336,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             }
             finally
             {
-                tranLogger.updateTranLog(ref tranLog, ((FENVIVIA.EAI.Translator.MO.MOManager)_dtoManager)._internalMessageElements);
+                tranLogger.updateTranLog(ref tranLog, _dtoManager._internalMessageElements);
                 tranLogger = null;
                 freeResources();
                 Core.Logger.logDebug(CLASS_NAME, methodName, "**********Existing Message**********");
@@ -416,7 +416,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             }
             finally
             {
-                tranLogger.updateTranLog(ref tranLog, ((FENVIVIA.EAI.Translator.MO.MOManager)_dtoManager)._internalMessageElements);
+                tranLogger.updateTranLog(ref tranLog, _dtoManager._internalMessageElements);
                 tranLogger = null;
                 freeResources();
                 Core.Logger.logDebug(CLASS_NAME, methodName, "**********Existing Message**********");
@@ -474,7 +474,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             }
             finally
             {
-                tranLogger.updateTranLog(ref tranLog, ((FENVIVIA.EAI.Translator.MO.MOManager)_dtoManager)._internalMessageElements);
+                tranLogger.updateTranLog(ref tranLog, _dtoManager._internalMessageElements);
                 tranLogger = null;
                 freeResources();
                 Core.Logger.logDebug(CLASS_NAME, methodName, "**********Existing Message**********");
@@ -532,7 +532,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             }
             finally
             {
-                tranLogger.updateTranLog(ref tranLog, ((FENVIVIA.EAI.Translator.MO.MOManager)_dtoManager)._internalMessageElements);
+                tranLogger.updateTranLog(ref tranLog, _dtoManager._internalMessageElements);
                 tranLogger = null;
                 freeResources();
                 Core.Logger.logDebug(CLASS_NAME, methodName, "**********Existing Message**********");
@@ -593,7 +593,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             }
             finally
             {
-                tranLogger.updateTranLog(ref tranLog, ((FENVIVIA.EAI.Translator.MO.MOManager)_dtoManager)._internalMessageElements);
+                tranLogger.updateTranLog(ref tranLog, _dtoManager._internalMessageElements);
                 tranLogger = null;
                 freeResources();
                 Core.Logger.logDebug(CLASS_NAME, methodName, "**********Existing Message**********");
@@ -653,7 +653,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             }
             finally
             {
-                tranLogger.updateTranLog(ref tranLog, ((FENVIVIA.EAI.Translator.MO.MOManager)_dtoManager)._internalMessageElements);
+                tranLogger.updateTranLog(ref tranLog, _dtoManager._internalMessageElements);
                 tranLogger = null;
                 freeResources();
                 Core.Logger.logDebug(CLASS_NAME, methodName, "**********Existing Message**********");

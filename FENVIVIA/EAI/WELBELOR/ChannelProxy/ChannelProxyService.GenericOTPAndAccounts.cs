@@ -10,7 +10,6 @@ using FENVIVIA.EAI.WELBELOR.Messaging.DTO;
 using FENVIVIA.EAI.Entity;
 using FENVIVIA.EAI.Entity.Log;
 using FENVIVIA.EAI.Log;
-using FENVIVIA.EAI.Translator.MO;
 using FENVIVIA.EAI.Utilities;
 using FENVIVIA.EAI.WELBELOR.Messaging.DTO.Account;
 
@@ -58,7 +57,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
                 Logger.logDebug(procName, callingMethod, "Adding to TranLog", Logger.LOGLEVEL.INFO);
 
-                tranLogger.addtoTranLog(ref tranLog); //#1
+                tranLogger.addtoTranLog(ref tranLog);
 
                 PasswordManagerServiceClient client = null;
                 try
@@ -153,7 +152,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             {
                 // This runs on every exit path, including the early return and the outer catch. If
                 // an exception happens before addtoTranLog, the log being updated was never added.
-                tranLogger.updateTranLog(ref tranLog); //#2
+                tranLogger.updateTranLog(ref tranLog);
                 util = null;
             }
         }
@@ -189,7 +188,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
                 Logger.logDebug(procName, callingMethod, "Adding to TranLog", Logger.LOGLEVEL.INFO);
 
-                tranLogger.addtoTranLog(ref tranLog); //#1
+                tranLogger.addtoTranLog(ref tranLog);
 
                 PasswordManagerServiceClient client = null;
                 try
@@ -230,7 +229,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             }
             finally
             {
-                tranLogger.updateTranLog(ref tranLog); //#2
+                tranLogger.updateTranLog(ref tranLog);
                 util = null;
             }
         }
@@ -268,7 +267,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
                 Logger.logDebug(procName, callingMethod, "Adding to TranLog", Logger.LOGLEVEL.INFO);
 
-                tranLogger.addtoTranLog(ref tranLog); //#1
+                tranLogger.addtoTranLog(ref tranLog);
 
                 PasswordManagerServiceClient client = null;
                 try
@@ -315,7 +314,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             }
             finally
             {
-                tranLogger.updateTranLog(ref tranLog); //#2
+                tranLogger.updateTranLog(ref tranLog);
                 util = null;
             }
         }
@@ -350,7 +349,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 processGetCustomerMobileDTO(ref header, ref GetCustomerMobile, ConfigurationManager.AppSettings["SERVICECODE_GET_CUST_MOBILE"]);
 
                 Logger.logDebug(procName, callingMethod, "Adding to TranLog", Logger.LOGLEVEL.INFO);
-                tranLogger.addtoTranLog(ref tranLog); //#1
+                tranLogger.addtoTranLog(ref tranLog);
 
                 String Module_key = "";
                 try
@@ -382,7 +381,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             }
             finally
             {
-                tranLogger.updateTranLog(ref tranLog); //#2
+                tranLogger.updateTranLog(ref tranLog);
                 util = null;
             }
         }
@@ -417,7 +416,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 tranLog.SERVICE_CODE = serviceCode;
                 parseChannelProxyRequest(serviceCode, "CC");
 
-                tranLogger.addtoTranLog(ref tranLog, _moManager._internalMessageElements); //#1
+                tranLogger.addtoTranLog(ref tranLog, _moManager._internalMessageElements);
 
                 try
                 {
@@ -449,10 +448,10 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             }
             finally
             {
-                // The update reads the elements through _dtoManager cast to MOManager, while the
-                // add used _moManager. This runs before freeResources, so the elements are still
+                // The update reads the elements through _dtoManager, while the add used
+                // _moManager. This runs before freeResources, so the elements are still
                 // present when the update reads them.
-                tranLogger.updateTranLog(ref tranLog, ((MOManager)_dtoManager)._internalMessageElements); //#2
+                tranLogger.updateTranLog(ref tranLog, _dtoManager._internalMessageElements);
                 tranLogger = null;
                 // freeResources runs after the log update and on every path, because later reads
                 // of the manager's fields would see released data.
@@ -477,7 +476,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             {
                 tranLog.SERVICE_CODE = serviceCode;
                 parseChannelProxyRequest(serviceCode, "CC");
-                tranLogger.addtoTranLog(ref tranLog, _moManager._internalMessageElements); //#1
+                tranLogger.addtoTranLog(ref tranLog, _moManager._internalMessageElements);
 
                 try
                 {
@@ -506,7 +505,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             }
             finally
             {
-                tranLogger.updateTranLog(ref tranLog, ((MOManager)_dtoManager)._internalMessageElements); //#2
+                tranLogger.updateTranLog(ref tranLog, _dtoManager._internalMessageElements);
                 tranLogger = null;
                 freeResources();
 
@@ -529,7 +528,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             {
                 tranLog.SERVICE_CODE = serviceCode;
                 parseChannelProxyRequest(serviceCode, "CC");
-                tranLogger.addtoTranLog(ref tranLog, _moManager._internalMessageElements); //#1
+                tranLogger.addtoTranLog(ref tranLog, _moManager._internalMessageElements);
 
                 try
                 {
@@ -576,7 +575,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             }
             finally
             {
-                tranLogger.updateTranLog(ref tranLog, ((MOManager)_dtoManager)._internalMessageElements); //#2
+                tranLogger.updateTranLog(ref tranLog, _dtoManager._internalMessageElements);
                 tranLogger = null;
                 freeResources();
 
@@ -599,7 +598,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             {
                 tranLog.SERVICE_CODE = serviceCode;
                 parseChannelProxyRequest(serviceCode, "CC");
-                tranLogger.addtoTranLog(ref tranLog, _moManager._internalMessageElements); //#1
+                tranLogger.addtoTranLog(ref tranLog, _moManager._internalMessageElements);
 
                 try
                 {
@@ -627,7 +626,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             }
             finally
             {
-                tranLogger.updateTranLog(ref tranLog, ((MOManager)_dtoManager)._internalMessageElements); //#2
+                tranLogger.updateTranLog(ref tranLog, _dtoManager._internalMessageElements);
                 tranLogger = null;
                 freeResources();
 
@@ -651,7 +650,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 tranLog.SERVICE_CODE = serviceCode;
                 parseChannelProxyRequest(serviceCode, "CC");
 
-                tranLogger.addtoTranLog(ref tranLog, _moManager._internalMessageElements); //#1
+                tranLogger.addtoTranLog(ref tranLog, _moManager._internalMessageElements);
 
                 try
                 {
@@ -678,7 +677,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             }
             finally
             {
-                tranLogger.updateTranLog(ref tranLog, ((MOManager)_dtoManager)._internalMessageElements); //#2
+                tranLogger.updateTranLog(ref tranLog, _dtoManager._internalMessageElements);
                 tranLogger = null;
                 freeResources();
 

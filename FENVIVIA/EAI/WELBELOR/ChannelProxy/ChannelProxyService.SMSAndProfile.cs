@@ -98,7 +98,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             }
             finally
             {
-                clientLogger.updateTranLog(ref tranLog, ((FENVIVIA.EAI.Translator.MO.MOManager)this._dtoManager)._internalMessageElements);
+                clientLogger.updateTranLog(ref tranLog, this._dtoManager._internalMessageElements);
                 clientLogger = null;
                 freeResources();
                 #region Logging Exit

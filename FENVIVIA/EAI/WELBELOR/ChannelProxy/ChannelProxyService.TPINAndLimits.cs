@@ -3,7 +3,6 @@ using System.Configuration;
 using FENVIVIA.Core;
 using FENVIVIA.EAI.Utilities;
 using FENVIVIA.EAI.Entity;
-using FENVIVIA.EAI.Translator.MO;
 using System.Xml.Serialization;
 using FENVIVIA.EAI.Log;
 using FENVIVIA.EAI.WELBELOR.Entity;
@@ -92,7 +91,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             }
             finally
             {
-                tranLogger.updateTranLog(ref tranLog, ((MOManager)_dtoManager)._internalMessageElements);
+                tranLogger.updateTranLog(ref tranLog, _dtoManager._internalMessageElements);
                 tranLogger = null;
                 freeResources();
                 Logger.logDebug(strClassCode, strMethodName, "**********Existing Message**********", Logger.LOGLEVEL.SOLUTION_DEBUG);
@@ -694,7 +693,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             }
             finally
             {
-                tranLogger.updateTranLog(ref tranLog, ((MOManager)_dtoManager)._internalMessageElements);
+                tranLogger.updateTranLog(ref tranLog, _dtoManager._internalMessageElements);
                 tranLogger = null;
                 Logger.logDebug(strClassCode, strMethodName, "**********Existing Message**********", Logger.LOGLEVEL.SOLUTION_DEBUG);
 
