@@ -385,8 +385,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                         bool bConfirmation = updateCustomerLimitHelper(ref header, CIFNumber, sPayBill, TransferAmount);
                     }
 
-                    object objResponse = prepareChannelProxyResponse(typeof(BillPaymentResponseDTO), sPayBill, "CC");
-                    BillPaymentResponse = (BillPaymentResponseDTO)objResponse;
+                    BillPaymentResponse = (BillPaymentResponseDTO)prepareChannelProxyResponse(typeof(BillPaymentResponseDTO), sPayBill, "CC");
 
                     return;
                 }
@@ -506,8 +505,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                         bool bConfirmation = updateCustomerLimitHelper(ref header, CIFNumber, sPayBill, TransferAmount);
                     }
 
-                    object objResponse = prepareChannelProxyResponse(typeof(BillPaymentResponseDTO), sPayBill, "CC");
-                    BillPaymentResponse = (BillPaymentResponseDTO)objResponse;
+                    BillPaymentResponse = (BillPaymentResponseDTO)prepareChannelProxyResponse(typeof(BillPaymentResponseDTO), sPayBill, "CC");
 
                     Logger.logDebug(sClass, sMethod, "####################################################### SENDING RESPONSE ", Logger.LOGLEVEL.LOGLEVEL_DEBUG);
 

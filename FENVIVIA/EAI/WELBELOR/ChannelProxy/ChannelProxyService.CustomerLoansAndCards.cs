@@ -63,8 +63,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                     // This operation goes through its own helper rather than SendToOIS.
                     this.getCustomerInformationHelper(ref header);
 
-                    object preparedMsg = this.prepareChannelProxyResponse(typeof(CustomerInformationResponseDTO), serviceCode, "CC");
-                    CustomerInformationResponse = (CustomerInformationResponseDTO)preparedMsg;
+                    CustomerInformationResponse = (CustomerInformationResponseDTO)this.prepareChannelProxyResponse(typeof(CustomerInformationResponseDTO), serviceCode, "CC");
 
                 }
                 catch (Exception ex)
@@ -132,8 +131,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                     // This operation goes through its own helper rather than SendToOIS.
                     this.getLoanSummaryHelper(ref header);
 
-                    object preparedMsg = this.prepareChannelProxyResponse(typeof(LoanSummaryResponseDTO), serviceCode, "CC");
-                    LoanSummaryResponse = (LoanSummaryResponseDTO)preparedMsg;
+                    LoanSummaryResponse = (LoanSummaryResponseDTO)this.prepareChannelProxyResponse(typeof(LoanSummaryResponseDTO), serviceCode, "CC");
 
                 }
                 catch (Exception ex)
@@ -191,8 +189,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                     // from the internal message when the response is prepared.
                     this.SendToOIS(ref header, out Message, serviceCode);
 
-                    object preparedMsg = this.prepareChannelProxyResponse(typeof(LoanPaymentScheduleResponseDTO), serviceCode, "CC");
-                    LoanPayScheduleResponse = (LoanPaymentScheduleResponseDTO)preparedMsg;
+                    LoanPayScheduleResponse = (LoanPaymentScheduleResponseDTO)this.prepareChannelProxyResponse(typeof(LoanPaymentScheduleResponseDTO), serviceCode, "CC");
 
                 }
                 catch (Exception ex)
@@ -252,8 +249,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                     string Message = "";
                     this.SendToOIS(ref header, out Message, serviceCode);
 
-                    object preparedMsg = this.prepareChannelProxyResponse(typeof(StandingOrderSummaryResponseDTO), serviceCode, "CC");
-                    SOSummaryResponse = (StandingOrderSummaryResponseDTO)preparedMsg;
+                    SOSummaryResponse = (StandingOrderSummaryResponseDTO)this.prepareChannelProxyResponse(typeof(StandingOrderSummaryResponseDTO), serviceCode, "CC");
 
                 }
                 catch (Exception ex)
@@ -313,8 +309,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                     string Message = "";
                     this.SendToOIS(ref header, out Message, serviceCode);
 
-                    object preparedMsg = this.prepareChannelProxyResponse(typeof(CreditCardSummaryResponseDTO), serviceCode, "CC");
-                    CreditCardSummaryResponse = (CreditCardSummaryResponseDTO)preparedMsg;
+                    CreditCardSummaryResponse = (CreditCardSummaryResponseDTO)this.prepareChannelProxyResponse(typeof(CreditCardSummaryResponseDTO), serviceCode, "CC");
 
                 }
                 catch (Exception ex)
@@ -393,8 +388,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                     // matches by reference and removes only these exact element instances.
                     _moManager._internalMessageElements.RemoveAll(x => _creditCardList.Contains(x));
 
-                    object preparedMsg = this.prepareChannelProxyResponse(typeof(CCPreviousStatementResponseDTO), serviceCode, "CC");
-                    CCPreviousStatementResponse = (CCPreviousStatementResponseDTO)preparedMsg;
+                    CCPreviousStatementResponse = (CCPreviousStatementResponseDTO)this.prepareChannelProxyResponse(typeof(CCPreviousStatementResponseDTO), serviceCode, "CC");
 
                 }
                 catch (Exception ex)
@@ -451,8 +445,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                     string Message = "";
                     this.SendToOIS(ref header, out Message, serviceCode);
 
-                    object preparedMsg = this.prepareChannelProxyResponse(typeof(CCCurrentStatementResponseDTO), serviceCode, "CC");
-                    CCCurrentStatementResponse = (CCCurrentStatementResponseDTO)preparedMsg;
+                    CCCurrentStatementResponse = (CCCurrentStatementResponseDTO)this.prepareChannelProxyResponse(typeof(CCCurrentStatementResponseDTO), serviceCode, "CC");
 
                 }
                 catch (Exception ex)
@@ -509,8 +502,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                     string Message = "";
                     this.SendToOIS(ref header, out Message, serviceCode);
 
-                    object preparedMsg = this.prepareChannelProxyResponse(typeof(PPCurrentStatementResponseDTO), serviceCode, "CC");
-                    PPCurrentStatementResponse = (PPCurrentStatementResponseDTO)preparedMsg;
+                    PPCurrentStatementResponse = (PPCurrentStatementResponseDTO)this.prepareChannelProxyResponse(typeof(PPCurrentStatementResponseDTO), serviceCode, "CC");
 
                 }
                 catch (Exception ex)
@@ -570,8 +562,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                     string Message = "";
                     this.SendToOIS(ref header, out Message, serviceCode);
 
-                    object preparedMsg = this.prepareChannelProxyResponse(typeof(DebitCardSummaryResponseDTO), serviceCode, "CC");
-                    DebitCardSummaryResponse = (DebitCardSummaryResponseDTO)preparedMsg;
+                    DebitCardSummaryResponse = (DebitCardSummaryResponseDTO)this.prepareChannelProxyResponse(typeof(DebitCardSummaryResponseDTO), serviceCode, "CC");
 
                 }
                 catch (Exception ex)
@@ -630,8 +621,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                     // shows whether the card was stopped before the error.
                     this.SendToOIS(ref header, out Message, serviceCode);
 
-                    object preparedMsg = this.prepareChannelProxyResponse(typeof(StopDebitCardResponseDTO), serviceCode, "CC");
-                    StopDCResponse = (StopDebitCardResponseDTO)preparedMsg;
+                    StopDCResponse = (StopDebitCardResponseDTO)this.prepareChannelProxyResponse(typeof(StopDebitCardResponseDTO), serviceCode, "CC");
 
                 }
                 catch (Exception ex)

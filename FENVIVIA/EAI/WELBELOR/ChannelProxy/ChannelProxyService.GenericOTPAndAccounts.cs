@@ -424,12 +424,11 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
                     SendToOIS(ref header, out accountNumber, serviceCode);
 
-                    object response = prepareChannelProxyResponse(typeof(AccountBalanceResponseDTO), serviceCode, "CC");
                     // The cast expects prepareChannelProxyResponse to build an instance of the
                     // type passed in. A mismatch throws InvalidCastException, which the inner
                     // catch turns into an exception error, and the empty response created above is
                     // returned.
-                    AcctBalanceResponse = (AccountBalanceResponseDTO)response;
+                    AcctBalanceResponse = (AccountBalanceResponseDTO)prepareChannelProxyResponse(typeof(AccountBalanceResponseDTO), serviceCode, "CC");
                 }
                 catch (Exception e)
                 {
@@ -485,8 +484,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                     // SendToOIS, but they still build the response from the same message manager.
                     getAccountMiniStmtHelper(ref header);
 
-                    object response = prepareChannelProxyResponse(typeof(AccountMiniStatementResponseDTO), serviceCode, "CC");
-                    AcctMiniStmtResponse = (AccountMiniStatementResponseDTO)response;
+                    AcctMiniStmtResponse = (AccountMiniStatementResponseDTO)prepareChannelProxyResponse(typeof(AccountMiniStatementResponseDTO), serviceCode, "CC");
                 }
                 catch (Exception e)
                 {
@@ -555,8 +553,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                     }
                     SendToOIS(ref header, out cardNumber, serviceCode);
 
-                    object response = prepareChannelProxyResponse(typeof(AccountStatementResponseDTO), serviceCode, "CC");
-                    AccountStmtResponse = (AccountStatementResponseDTO)response;
+                    AccountStmtResponse = (AccountStatementResponseDTO)prepareChannelProxyResponse(typeof(AccountStatementResponseDTO), serviceCode, "CC");
                 }
                 catch (Exception e)
                 {
@@ -606,8 +603,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
                     SendToOIS(ref header, out cardNumber, serviceCode);
 
-                    object response = prepareChannelProxyResponse(typeof(AccountSummaryResponseDTO), serviceCode, "CC");
-                    AccountSummaryResponse = (AccountSummaryResponseDTO)response;
+                    AccountSummaryResponse = (AccountSummaryResponseDTO)prepareChannelProxyResponse(typeof(AccountSummaryResponseDTO), serviceCode, "CC");
                 }
                 catch (Exception e)
                 {
@@ -657,8 +653,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                     string cardNumber = "";
                     getAccountDetailHelper(ref header);
 
-                    object response = prepareChannelProxyResponse(typeof(AccountDetailResponseDTO), serviceCode, "CC");
-                    AccountDetailResponse = (AccountDetailResponseDTO)response;
+                    AccountDetailResponse = (AccountDetailResponseDTO)prepareChannelProxyResponse(typeof(AccountDetailResponseDTO), serviceCode, "CC");
                 }
                 catch (Exception e)
                 {

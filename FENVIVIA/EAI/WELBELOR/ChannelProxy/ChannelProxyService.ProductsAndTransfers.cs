@@ -65,8 +65,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                         }
                         // The response is always built, even after a backend error, so the caller
                         // receives a DTO alongside the error in the header.
-                        var ChannelProxyResponseObject = prepareChannelProxyResponse(typeof(ExchangeRateResponseDTO), SERVICECODE, "CC");
-                        ExchangeRateResponse = (ExchangeRateResponseDTO)ChannelProxyResponseObject;
+                        ExchangeRateResponse = (ExchangeRateResponseDTO)prepareChannelProxyResponse(typeof(ExchangeRateResponseDTO), SERVICECODE, "CC");
                     }
                     catch (Exception ex)
                     {
@@ -129,8 +128,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                     {
                         string mqResponse = "";
                         SendToOIS(ref header, out mqResponse, SERVICECODE);
-                        var ChannelProxyResponseObject = prepareChannelProxyResponse(typeof(CustomerProductInfoResponseDTO), SERVICECODE, "CC");
-                        CustProductInfoResponse = (CustomerProductInfoResponseDTO)ChannelProxyResponseObject;
+                        CustProductInfoResponse = (CustomerProductInfoResponseDTO)prepareChannelProxyResponse(typeof(CustomerProductInfoResponseDTO), SERVICECODE, "CC");
 
                     }
                     catch (Exception ex)
@@ -188,8 +186,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 {
                     string mqResponse = "";
                     SendToOIS(ref header, out mqResponse, SERVICECODE);
-                    var ChannelProxyResponseObject = prepareChannelProxyResponse(typeof(CustomerProductInfoResponseDTO), SERVICECODE, "CC");
-                    CustProductInfoResponse = (CustomerProductInfoResponseDTO)ChannelProxyResponseObject;
+                    CustProductInfoResponse = (CustomerProductInfoResponseDTO)prepareChannelProxyResponse(typeof(CustomerProductInfoResponseDTO), SERVICECODE, "CC");
 
                     // Instruments must be non-null here; a null collection makes ToList throw, and
                     // that goes to the same catch path as a missing card.
@@ -289,8 +286,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                             // carries the limit result.
                             bool isCusomterLimitVerified = verifyCustomerLimitHelper(ref header, cif, marketSegment, SERVICECODE, amount);
                         }
-                        var ChannelProxyResponseObject = prepareChannelProxyResponse(typeof(ValidateFundsTransferResponseDTO), SERVICECODE, "CC");
-                        ValFundsTransferResponse = (ValidateFundsTransferResponseDTO)ChannelProxyResponseObject;
+                        ValFundsTransferResponse = (ValidateFundsTransferResponseDTO)prepareChannelProxyResponse(typeof(ValidateFundsTransferResponseDTO), SERVICECODE, "CC");
                     }
                     catch (Exception ex)
                     {
@@ -380,8 +376,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                             // update sets on the header reaches the caller.
                             bool isCusomterLimitUpdated = updateCustomerLimitHelper(ref header, cif, SERVICECODE, amount);
                         }
-                        var ChannelProxyResponseObject = prepareChannelProxyResponse(typeof(FundsTransferResponseDTO), SERVICECODE, "CC");
-                        FundsTransferResponse = (FundsTransferResponseDTO)ChannelProxyResponseObject;
+                        FundsTransferResponse = (FundsTransferResponseDTO)prepareChannelProxyResponse(typeof(FundsTransferResponseDTO), SERVICECODE, "CC");
                     }
                     catch (Exception ex)
                     {
@@ -450,8 +445,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                             // customer's market segment.
                             bool isCusomterLimitVerified = verifyCustomerLimitHelper(ref header, cif, marketSegment, SERVICECODE, amount);
                         }
-                        var ChannelProxyResponseObject = prepareChannelProxyResponse(typeof(ValidateBillsPaymentResponseDTO), SERVICECODE, "CC");
-                        ValBillsPaymentResponse = (ValidateBillsPaymentResponseDTO)ChannelProxyResponseObject;
+                        ValBillsPaymentResponse = (ValidateBillsPaymentResponseDTO)prepareChannelProxyResponse(typeof(ValidateBillsPaymentResponseDTO), SERVICECODE, "CC");
                     }
                     catch (Exception ex)
                     {
@@ -623,8 +617,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                         // The response is mapped after the send whatever the error code, so the
                         // caller must check header.error before trusting the DTO.
                         SendToOIS(ref header, out mqResponse, SERVICECODE);
-                        var ChannelProxyResponseObject = prepareChannelProxyResponse(typeof(MinistrySalaryResponseDTO), SERVICECODE, "CC");
-                        MinistryResponse = (MinistrySalaryResponseDTO)ChannelProxyResponseObject;
+                        MinistryResponse = (MinistrySalaryResponseDTO)prepareChannelProxyResponse(typeof(MinistrySalaryResponseDTO), SERVICECODE, "CC");
 
                     }
                     catch (Exception ex)

@@ -60,8 +60,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                     base.getAccountDetailHelper(ref header);
 
                     // prepare response //
-                    object oResponseObject = prepareChannelProxyResponse(typeof(FENVIVIA.EAI.WELBELOR.Messaging.DTO.Account.AccountDetailResponseDTO),  sChannelProxyMessageObjectName, "CC");
-                    AccountDetailResponse = (FENVIVIA.EAI.WELBELOR.Messaging.DTO.Account.AccountDetailResponseDTO)oResponseObject;                  
+                    AccountDetailResponse = (FENVIVIA.EAI.WELBELOR.Messaging.DTO.Account.AccountDetailResponseDTO)prepareChannelProxyResponse(typeof(FENVIVIA.EAI.WELBELOR.Messaging.DTO.Account.AccountDetailResponseDTO),  sChannelProxyMessageObjectName, "CC");
 
                     // retrieve Customer Information if call to Account Detail Inquiry is successful //
                     if (header.error.ErrorCode.Equals(ProcessedOKError))
@@ -176,8 +175,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                         FENVIVIA.Core.Logger.logDebug(sClass, sMethod, "SMS successfully sent to # : " + SendSMSRequest.Number, FENVIVIA.Core.Logger.LOGLEVEL.LL_ERROR);
                     }
 
-                    object oResponseObject = prepareChannelProxyResponse(typeof(FENVIVIA.EAI.WELBELOR.Messaging.DTO.SendMobileSMS.SendSMSResponseDTO), sMessageID, "CC");
-                    SendSMSResponse = (FENVIVIA.EAI.WELBELOR.Messaging.DTO.SendMobileSMS.SendSMSResponseDTO)oResponseObject;
+                    SendSMSResponse = (FENVIVIA.EAI.WELBELOR.Messaging.DTO.SendMobileSMS.SendSMSResponseDTO)prepareChannelProxyResponse(typeof(FENVIVIA.EAI.WELBELOR.Messaging.DTO.SendMobileSMS.SendSMSResponseDTO), sMessageID, "CC");
                     
                 }
                 catch (Exception ex)

@@ -62,9 +62,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
                     SendToFNS(ref header, out strResponseMessage, strServiceCode);
 
-                    Object objErrorMessage = prepareChannelProxyResponse(typeof(Messaging.DTO.Waqala.WaqalaRateResponseDTO), strServiceCode, "CC");
-
-                    WaqalaRateResponse = (Messaging.DTO.Waqala.WaqalaRateResponseDTO)objErrorMessage;
+                    WaqalaRateResponse = (Messaging.DTO.Waqala.WaqalaRateResponseDTO)prepareChannelProxyResponse(typeof(Messaging.DTO.Waqala.WaqalaRateResponseDTO), strServiceCode, "CC");
 
 
                 }
