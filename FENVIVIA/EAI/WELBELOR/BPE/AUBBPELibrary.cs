@@ -50,7 +50,7 @@ namespace FENVIVIA.EAI.WELBELOR.BPE
         // Success code of the FENVIVIA back-end services (OTP, TPIN, limits, beneficiaries).
         private readonly string FENVIVIAProcessedOK = ConfigurationManager.AppSettings["FENVIVIA_PROCESSED_OK"];
         // Success code of the WELBELOR bus and of the OIS/FNS queue replies.
-        private const string WELBELORProcessedOK = "00000";
+        protected const string WELBELORProcessedOK = "00000";
 
         #endregion
 

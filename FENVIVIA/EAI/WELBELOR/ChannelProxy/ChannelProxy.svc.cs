@@ -246,7 +246,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 }
                 objSoapClient.Close();
 
-                if (ResponseCode == "00000")
+                if (ResponseCode == WELBELORProcessedOK)
                 {
                     mapWELBELORError(ref _header, ProcessedOKError, ProcessedOKErrorDesc);
                     Logger.logDebug(sClass, sMethod, "**********Existing Message**********", Logger.LOGLEVEL.LOGLEVEL_DEBUG);
@@ -641,7 +641,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
                 objSoapClient.Close();
 
-                if (ResponseCode != "00000")
+                if (ResponseCode != WELBELORProcessedOK)
                 {
                     _header.error.ErrorCode = ResponseCode;
                     _header.error.ErrorDescription = ResponseDesc;

@@ -420,9 +420,9 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
                 try
                 {
-                    string accountNumber = "";
+                    string mqResponse = "";
 
-                    SendToOIS(ref header, out accountNumber, serviceCode);
+                    SendToOIS(ref header, out mqResponse, serviceCode);
 
                     // The cast expects prepareChannelProxyResponse to build an instance of the
                     // type passed in. A mismatch throws InvalidCastException, which the inner
@@ -479,7 +479,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
                 try
                 {
-                    string cardNumber = "";
+                    string mqResponse = "";
                     // Mini statement and account detail go through their own helpers instead of
                     // SendToOIS, but they still build the response from the same message manager.
                     getAccountMiniStmtHelper(ref header);
@@ -530,7 +530,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
                 try
                 {
-                    string cardNumber = "";
+                    string mqResponse = "";
                     string fromDate = _moManager.getFieldValue("IntFromDate");
                     string toDate= _moManager.getFieldValue("IntToDate");
                     // When both dates are empty, the request is treated as a current-month
@@ -551,7 +551,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                         _moManager.setFieldValue("IntFromDate", fromDate);
                         _moManager.setFieldValue("IntToDate", toDate);
                     }
-                    SendToOIS(ref header, out cardNumber, serviceCode);
+                    SendToOIS(ref header, out mqResponse, serviceCode);
 
                     AccountStmtResponse = (AccountStatementResponseDTO)prepareChannelProxyResponse(typeof(AccountStatementResponseDTO), serviceCode, "CC");
                 }
@@ -599,9 +599,9 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
                 try
                 {
-                    string cardNumber = "";
+                    string mqResponse = "";
 
-                    SendToOIS(ref header, out cardNumber, serviceCode);
+                    SendToOIS(ref header, out mqResponse, serviceCode);
 
                     AccountSummaryResponse = (AccountSummaryResponseDTO)prepareChannelProxyResponse(typeof(AccountSummaryResponseDTO), serviceCode, "CC");
                 }
@@ -650,7 +650,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
                 try
                 {
-                    string cardNumber = "";
+                    string mqResponse = "";
                     getAccountDetailHelper(ref header);
 
                     AccountDetailResponse = (AccountDetailResponseDTO)prepareChannelProxyResponse(typeof(AccountDetailResponseDTO), serviceCode, "CC");

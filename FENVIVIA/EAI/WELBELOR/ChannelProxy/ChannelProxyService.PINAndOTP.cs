@@ -43,22 +43,22 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 _tranLogger.addtoTranLog(ref tranLog);
 
                 String _cif = "";
-                String _custStatus = "";
-                String _jadFlag = "";
+                String _corporateFlag = "";
+                String _remedialFlag = "";
                 _moManager.setFieldValue("IntCardNumber", CardElegibleRequest.DebitCard);
 
                 // On false the method returns right away, leaving the header as the helper left
                 // it. The finally block still updates the transaction log.
-                if (!validateCardForTPINHelper(ref header, ref _cif, ref _custStatus, ref _jadFlag))
+                if (!validateCardForTPINHelper(ref header, ref _cif, ref _corporateFlag, ref _remedialFlag))
                 {
                     Logger.logDebug(_class, _method, "Error fetching Information, returning error", Logger.LOGLEVEL.DEBUG);
                     return;
                 }
                 string _jointAccount = _moManager.getFieldValue("IntJointAccountFlag");
 
-                // The customer status and joint-account flag are kept in the reserved log columns.
+                // The corporate and joint-account flags are kept in the reserved log columns.
                 // They are set only after the card lookup succeeds.
-                tranLog.RESERVED50_1 = _custStatus;
+                tranLog.RESERVED50_1 = _corporateFlag;
                 tranLog.RESERVED50_2 = _jointAccount;
                 tranLog.CUSTOMER_ID = _cif;
 
@@ -72,7 +72,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 // the ATM network. Every other channel gets the CIF back without these checks.
                 if (header.ChannelID == ATMNetworkID)
                 {
-                    if (!checkIfTPINGenAllowed(ref header, _custStatus, _jadFlag))
+                    if (!checkIfTPINGenAllowed(ref header, _corporateFlag, _remedialFlag))
                     {
                         Logger.logDebug(_class, _method, "Returning error", Logger.LOGLEVEL.DEBUG);
                         return;

@@ -205,9 +205,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                     // When no instrument matches, Find returns null and reading Number throws
                     // NullReferenceException. The catch below turns that into an exception error
                     // on the header and an empty return value.
-                    string Imail = card.Number;
-
-                    return Imail;
+                    return card.Number;
                 }
                 catch (Exception ex)
                 {

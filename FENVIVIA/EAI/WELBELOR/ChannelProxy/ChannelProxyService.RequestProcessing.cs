@@ -11,39 +11,39 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 {
     public partial class ChannelProxyService : AUBBPELibrary, IChannelProxyService
     {
-        protected void updateOTPStatusHelper(ref ChannelHeader header, string customerID, string OTPModule, string optStatus)
+        protected void updateOTPStatusHelper(ref ChannelHeader header, string customerID, string OTPModule, string otpStatus)
         {
             string className = this.GetType().FullName.ToString();
             string methodName = "updateOTPStatusHelper";
             Core.Logger.logDebug(className, methodName, "**********Entered Method**********");
-            NCROTPManagementService.PasswordManagerServiceClient pmC = null;
+            NCROTPManagementService.PasswordManagerServiceClient otpClient = null;
             try
             {
                 Core.Logger.logDebug(className, methodName, "Initializing OTP Service client");
                 // The binding name comes from OTPMANAGEMENTSERVICE_BINDING, and ToString() throws
                 // if that setting is absent. That exception is caught below, so the OTP status is
                 // simply left unchanged.
-                pmC = new NCROTPManagementService.PasswordManagerServiceClient(ConfigurationManager.AppSettings["OTPMANAGEMENTSERVICE_BINDING"].ToString());
+                otpClient = new NCROTPManagementService.PasswordManagerServiceClient(ConfigurationManager.AppSettings["OTPMANAGEMENTSERVICE_BINDING"].ToString());
                 FENVIVIA.EAI.Entity.Header _FENVIVIAHeader = new FENVIVIA.EAI.Entity.Header();
                 prepareFENVIVIABankEndHeader(ref _FENVIVIAHeader, header);
                 NCROTPManagementService.UpdateOTPStatusRequestDTO _updateOTPStatusRequestDTO = new NCROTPManagementService.UpdateOTPStatusRequestDTO();
                 _updateOTPStatusRequestDTO.IdentityNumber = customerID;
                 _updateOTPStatusRequestDTO.ModuleKey = OTPModule;
-                _updateOTPStatusRequestDTO.OTPStatusCode = optStatus;
+                _updateOTPStatusRequestDTO.OTPStatusCode = otpStatus;
                 Core.Logger.logDebug(className, methodName, "Calling Service [OTPManagementService] [UpdateOTPStatus]");
                 // The back-end header is passed by ref, so the service can write values back into
                 // it. Those values go nowhere here: the local copy is never mapped back to the
                 // channel header.
-                pmC.UpdateOTPStatus(ref _FENVIVIAHeader, _updateOTPStatusRequestDTO);
+                otpClient.UpdateOTPStatus(ref _FENVIVIAHeader, _updateOTPStatusRequestDTO);
                 Core.Logger.logDebug(className, methodName, "Service called, closing connection");
                 // Close() only runs when the call succeeds. If UpdateOTPStatus throws, control
                 // jumps to the catch, which aborts the client.
-                pmC.Close();
+                otpClient.Close();
                 Core.Logger.logDebug(className, methodName, "Connection Closed");
             }
             catch (Exception ex)
             {
-                if (pmC != null) pmC.Abort();
+                if (otpClient != null) otpClient.Abort();
                 // Every failure is logged and swallowed. The caller gets no signal that the OTP
                 // status update failed, so callers must not rely on it having been applied.
                 Core.Logger.logDebug(className, methodName, "Exception: " + ex.Message.ToString(), Core.Logger.LOGLEVEL.ERROR);

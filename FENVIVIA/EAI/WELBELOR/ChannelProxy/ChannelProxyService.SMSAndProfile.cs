@@ -36,7 +36,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             CustomerInfo = new Customer();
 
             TransactionLogger clientLogger = new TransactionLogger();
-            string sMessageID = System.Configuration.ConfigurationManager.AppSettings["SERVICECODE_GET_NXP_CUSTOMER_PROFILE"];
+            string sServiceCode = System.Configuration.ConfigurationManager.AppSettings["SERVICECODE_GET_NXP_CUSTOMER_PROFILE"];
 
             #region Logging
 
@@ -46,7 +46,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
             try
             {
-                tranLog.SERVICE_CODE = sMessageID;
+                tranLog.SERVICE_CODE = sServiceCode;
 
                 string sChannelProxyMessageObjectName = System.Configuration.ConfigurationManager.AppSettings["SERVICECODE_GET_ACCOUNT_DETAIL"];
                 parseChannelProxyRequest(sChannelProxyMessageObjectName, "CC");
@@ -131,7 +131,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
             SendSMSResponse = new FENVIVIA.EAI.WELBELOR.Messaging.DTO.SendMobileSMS.SendSMSResponseDTO();
 
             TransactionLogger clientLogger = new TransactionLogger();
-            string sMessageID = System.Configuration.ConfigurationManager.AppSettings["SERVICECODE_SEND_MESSAGE"];            
+            string sServiceCode = System.Configuration.ConfigurationManager.AppSettings["SERVICECODE_SEND_MESSAGE"];            
             FENVIVIA.Core.Logger.logDebug(sClass, sMethod, "Processing Header");
             
             processHeader(ref header);
@@ -142,7 +142,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
             #endregion
 
-            tranLog.SERVICE_CODE = sMessageID;
+            tranLog.SERVICE_CODE = sServiceCode;
                             
 
 
@@ -175,7 +175,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                         FENVIVIA.Core.Logger.logDebug(sClass, sMethod, "SMS successfully sent to # : " + SendSMSRequest.Number, FENVIVIA.Core.Logger.LOGLEVEL.LL_ERROR);
                     }
 
-                    SendSMSResponse = (FENVIVIA.EAI.WELBELOR.Messaging.DTO.SendMobileSMS.SendSMSResponseDTO)prepareChannelProxyResponse(typeof(FENVIVIA.EAI.WELBELOR.Messaging.DTO.SendMobileSMS.SendSMSResponseDTO), sMessageID, "CC");
+                    SendSMSResponse = (FENVIVIA.EAI.WELBELOR.Messaging.DTO.SendMobileSMS.SendSMSResponseDTO)prepareChannelProxyResponse(typeof(FENVIVIA.EAI.WELBELOR.Messaging.DTO.SendMobileSMS.SendSMSResponseDTO), sServiceCode, "CC");
                     
                 }
                 catch (Exception ex)
@@ -560,7 +560,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
             try
             {
-                FENVIVIA.Core.DataBase.OledbSqlHelper fenviviaODSHelper = new FENVIVIA.Core.DataBase.OledbSqlHelper(AUBOISConnString, bAUBOISEncrypted, false, false);
+                FENVIVIA.Core.DataBase.OledbSqlHelper auboisHelper = new FENVIVIA.Core.DataBase.OledbSqlHelper(AUBOISConnString, bAUBOISEncrypted, false, false);
                 string sSQL = "SELECT " + System.Configuration.ConfigurationManager.AppSettings["WELBELOR_GET_MOBILE_NO_FUNC_NAME"] + "('" + (CustomerId ?? "").Replace("'", "''") + "') AS OUTPUT FROM DUAL";
 
                 #region Logging
@@ -569,7 +569,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
                 #endregion
 
-                string sNumber = fenviviaODSHelper.getSingleValue(sSQL, "OUTPUT");
+                string sNumber = auboisHelper.getSingleValue(sSQL, "OUTPUT");
 
                 #region Logging
 
@@ -655,7 +655,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
             try
             {
-                FENVIVIA.Core.DataBase.OledbSqlHelper fenviviaODSHelper = new FENVIVIA.Core.DataBase.OledbSqlHelper(AUBOISConnString, bAUBOISEncrypted, false, false);
+                FENVIVIA.Core.DataBase.OledbSqlHelper auboisHelper = new FENVIVIA.Core.DataBase.OledbSqlHelper(AUBOISConnString, bAUBOISEncrypted, false, false);
                 string sSQL = System.Configuration.ConfigurationManager.AppSettings["WELBELOR_GET_ACCOUNT_BALANCE_QUERY"].ToString();
                 sSQL = sSQL.Replace("!FIELD1!", base.generatedWELBELORMessageID());
                 sSQL = sSQL.Replace("!FIELD2!", (AccountNumber ?? "").Replace("'", "''"));
@@ -668,7 +668,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
                 string sOutStr = "";
 
-                sOutStr = fenviviaODSHelper.getSingleValue(sSQL, "OUTPUT");
+                sOutStr = auboisHelper.getSingleValue(sSQL, "OUTPUT");
 
                 #region Logging
 
@@ -750,7 +750,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
             try
             {
-                FENVIVIA.Core.DataBase.OledbSqlHelper fenviviaODSHelper = new FENVIVIA.Core.DataBase.OledbSqlHelper(AUBOISConnString, bAUBOISEncrypted, false, false);
+                FENVIVIA.Core.DataBase.OledbSqlHelper auboisHelper = new FENVIVIA.Core.DataBase.OledbSqlHelper(AUBOISConnString, bAUBOISEncrypted, false, false);
                 string sSQL = "SELECT GET_CIF('" + (AccountNumber ?? "").Replace("'", "''") + "') AS OUTPUT FROM DUAL";
 
                 #region Logging
@@ -759,7 +759,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
                 #endregion
 
-                string sOutStr = fenviviaODSHelper.getSingleValue(sSQL, "OUTPUT");
+                string sOutStr = auboisHelper.getSingleValue(sSQL, "OUTPUT");
 
                 #region Logging
 

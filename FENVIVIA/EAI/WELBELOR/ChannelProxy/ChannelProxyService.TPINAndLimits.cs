@@ -138,11 +138,11 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 Logger.logDebug(strClassCode, strMethodName, "Will fetch CIF for identity number", Logger.LOGLEVEL.SOLUTION_INFORMATIONAL);
 
                 string cif = "";
-                string accCurr = "";
-                string accRelation = "";
+                string corporateFlag = "";
+                string remedialFlag = "";
 
                 _moManager.setFieldValue("IntAccountNumber", genTPINRequestDTO.CustomerID);
-                if (!validateAccountNumberHelper(ref header, ref cif, ref accCurr, ref accRelation))
+                if (!validateAccountNumberHelper(ref header, ref cif, ref corporateFlag, ref remedialFlag))
                 {
                     Logger.logDebug(strClassCode, strMethodName, "Error fetching Identity Number, returning error", Logger.LOGLEVEL.SOLUTION_INFORMATIONAL);
                     return false;
@@ -153,7 +153,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 #endregion
 
                
-                if (!checkIfTPINGenAllowed(ref header, accCurr, accRelation))
+                if (!checkIfTPINGenAllowed(ref header, corporateFlag, remedialFlag))
                 {
                     Logger.logDebug(strClassCode, strMethodName, "Returning error", Logger.LOGLEVEL.SOLUTION_INFORMATIONAL);
                     return false;
@@ -186,8 +186,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                     if (oldvalue != null)
                     {
                         custTPINInfo.UTILIZED_IVR_RETRIES = oldvalue[0].MAX_IVR_RETRIES;
-                        bool a1 = custTPINInfo.Update();
-                        if (a1)
+                        if (custTPINInfo.Update())
                         {
                             //Resetting the Authentication Retries if its ATM Channel
                             if (header.ChannelID == ATMNetworkID)
@@ -209,8 +208,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                     else
                     {
                         custTPINInfo.CUST_TYPE_CODE = ((int)CUST_TYPE.TPIN).ToString();
-                        bool a1 = custTPINInfo.Add();
-                        if (a1)
+                        if (custTPINInfo.Add())
                         {
                             mapFENVIVIAError(ref header, ProcessedOKError, ProcessedOKErrorDesc);
                         }
@@ -281,11 +279,11 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
 
                                 
                 string cif = "";
-                string accCurr = "";
-                string accRelation = "";
+                string corporateFlag = "";
+                string remedialFlag = "";
 
                 _moManager.setFieldValue("IntAccountNumber", TPINAuthReqDTO.CustomerID);
-                if (!validateAccountNumberHelper(ref header, ref cif, ref accCurr, ref accRelation))
+                if (!validateAccountNumberHelper(ref header, ref cif, ref corporateFlag, ref remedialFlag))
                 {
                     Logger.logDebug(strClassCode, strMethodName, "Error Validating Account Number, returning error", Logger.LOGLEVEL.SOLUTION_INFORMATIONAL);
                     return false;
@@ -421,11 +419,11 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 #region Validate CIF
 
                 string cif = "";
-                string accCurr = "";
-                string accRelation = "";
+                string corporateFlag = "";
+                string remedialFlag = "";
 
                 _moManager.setFieldValue("IntAccountNumber", checkTPINStatusReqDTO.AccountNumber);
-                if (!validateAccountNumberHelper(ref header, ref cif, ref accCurr, ref accRelation))
+                if (!validateAccountNumberHelper(ref header, ref cif, ref corporateFlag, ref remedialFlag))
                 {
                     Logger.logDebug(strClassCode, strMethodName, "CIF not found. returning error", Logger.LOGLEVEL.SOLUTION_INFORMATIONAL);
                     return;

@@ -371,7 +371,7 @@ namespace FENVIVIA.EAI.WELBELOR.ChannelProxy
                 }
 
                 _client.Close();
-                if (responseCode == "00000")
+                if (responseCode == WELBELORProcessedOK)
                 {
                     base.mapWELBELORError(ref _header, ProcessedOKError, ProcessedOKErrorDesc);
                     rs = welbelorMsgResp.responseMessage.responseBody.getResponse;
